@@ -10,11 +10,11 @@ using System.Text.Json.Nodes;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using Microsoft.Office.Interop.Word;
-using static NorroRio.Constants;
+using NorroRio.Constants;
 using DocumentFormat.OpenXml.CustomProperties;
 using NorroRio.Forms;
-using ShivaNegar.Models;
-using ShivaNegar.Properties;
+using NorroRio.Models;
+using NorroRio.Properties;
 
 namespace NorroRio
 {
@@ -400,7 +400,7 @@ namespace NorroRio
         /// <returns></returns>
         internal static void uploadDocument(Microsoft.Office.Interop.Word.Document doc, bool showMessage)
         {
-            if (hasAccess(doc) == AccessDocumentModel.HasAccess.Accepted)
+            if (hasAccess(doc) == AccessType.AccessGranted)
             {
                 saveDocument(doc);
 
@@ -634,7 +634,7 @@ namespace NorroRio
 
 
             // getting version 
-            var ver = NorroRio.Forms.ShivaNegarManager.DocumentManager.View.BugReport.AssemblyVersion.Replace(".", "");
+            var ver = NorroRio.Forms.NorroRioManager.DocumentManager.View.BugReport.AssemblyVersion.Replace(".", "");
             const string url = "http://portal.example/api/";
             string endurl = $"update?ver=" + ver;
 
@@ -733,7 +733,7 @@ namespace NorroRio
                         root.TryGetProperty("vars", out JsonElement vars);
 
                         // there must be vars
-                        if (vars.GetArrayLength() > 0)
+                        if (vars.ValueKind == JsonValueKind.Object)
                         {
                             foreach (var doItm in vars.EnumerateObject())
                             {
@@ -1142,5 +1142,34 @@ namespace NorroRio
 
 
         #endregion
+
+        /// <summary>
+        /// نوع شکست بخش از خصوصیات سفارشی سند: صفحه فرد، صفحه زوج و در غیر این صورت صفحه بعد
+        /// </summary>
+        /// <param name="properties"></param>
+        /// <returns></returns>
+        internal static WdBreakType getBreakTypeFromCustomDocumentProperties(DocumentFormat.OpenXml.CustomProperties.Properties properties)
+        {
+            if (properties != null)
+            {
+                foreach (CustomDocumentProperty property in properties.Elements<CustomDocumentProperty>())
+                {
+                    if (property.Name == Constants.CustomProperties.Section_Break_OddPage.ToString())
+                        return WdBreakType.wdSectionBreakOddPage;
+                    if (property.Name == Constants.CustomProperties.Section_Break_EvenPage.ToString())
+                        return WdBreakType.wdSectionBreakEvenPage;
+                }
+            }
+            return WdBreakType.wdSectionBreakNextPage;
+        }
+
+        /// <summary>
+        /// ذخیره سند
+        /// </summary>
+        /// <param name="doc"></param>
+        internal static void saveDocument(Microsoft.Office.Interop.Word.Document doc)
+        {
+            doc.Save();
+        }
     }
 }

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Word;
-using ShivaNegar.Properties;
+using NorroRio.Properties;
 using Point = System.Drawing.Point;
 using Size = System.Drawing.Size;
 using System.Drawing;

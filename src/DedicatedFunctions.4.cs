@@ -346,7 +346,7 @@ namespace NorroRio
         {
             // Dots are taken out of the version here. For example, 1.2.3 shows as 123, while
             // getInformation shows it unchanged.
-            var version = Forms.ShivaNegarManager.DocumentManager.View.BugReport.AssemblyVersion.Replace(".", "");
+            var version = Forms.NorroRioManager.DocumentManager.View.BugReport.AssemblyVersion.Replace(".", "");
             var information = "";
             var linespace = "----------------------------";
             var tab = "\t";
@@ -381,7 +381,7 @@ namespace NorroRio
 
         internal static string getInformation()
         {
-            var version = Forms.ShivaNegarManager.DocumentManager.View.BugReport.AssemblyVersion;
+            var version = Forms.NorroRioManager.DocumentManager.View.BugReport.AssemblyVersion;
 
             var information = "";
             var linespace = "----------------------------";
@@ -636,7 +636,7 @@ namespace NorroRio
             return stream;
         }
 
-        internal static string copyFileToTempFolder(Stream stream, string FileName, string customDirectoryName = "")
+        internal static string copyFileToTempFolder(Stream stream, string FileName, string customDirectoryName = "", string fileExtension = "")
         {
             var temp = Path.GetTempPath();
 
@@ -646,7 +646,7 @@ namespace NorroRio
             Directory.CreateDirectory(temp + customDirectoryName);
 
             var filePath = temp.TrimEnd('\\') + "\\" +
-                customDirectoryName.TrimEnd('\\') + "\\" + FileName;
+                customDirectoryName.TrimEnd('\\') + "\\" + FileName + fileExtension;
 
             try
             {
@@ -865,6 +865,34 @@ namespace NorroRio
                 catch (Exception)
                 {
                 }
+            }
+        }
+
+        /// <summary>
+        /// برچسب عنوان با این نام را برمیگرداند و اگر نباشد آن را اضافه میکند
+        /// </summary>
+        /// <param name="doc"></param>
+        /// <param name="label"></param>
+        /// <returns></returns>
+        internal static CaptionLabel setCaptionLabel(Document doc, string label)
+        {
+            foreach (CaptionLabel captionLabel in Globals.ThisAddIn.Application.CaptionLabels)
+                if (captionLabel.Name == label)
+                    return captionLabel;
+
+            return Globals.ThisAddIn.Application.CaptionLabels.Add(label);
+        }
+
+        /// <summary>
+        /// Sizes a dialog for the screen's DPI: the sizes given are those at 96 DPI.
+        /// </summary>
+        internal static void setManualScale(System.Windows.Forms.Form form, Size dialogDefaultSize, Size minimumSize)
+        {
+            using (var graphics = form.CreateGraphics())
+            {
+                var scale = graphics.DpiX / 96f;
+                form.MinimumSize = new Size((int)(minimumSize.Width * scale), (int)(minimumSize.Height * scale));
+                form.Size = new Size((int)(dialogDefaultSize.Width * scale), (int)(dialogDefaultSize.Height * scale));
             }
         }
     }

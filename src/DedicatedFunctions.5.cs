@@ -10,7 +10,7 @@ using Microsoft.Office.Interop.Word;
 
 using NorroRio.Constants;
 using System.Security.Cryptography;
-using ShivaNegarAddIn;
+using NorroRio;
 
 namespace NorroRio
 {
@@ -463,7 +463,7 @@ namespace NorroRio
                 if (field.Type == WdFieldType.wdFieldBibliography)
                 {
                     field.Update();
-                    if (accessType == AccessType.Owner)
+                    if (accessType == AccessType.AccessGranted)
                     {
                         if (getStaticVariableValue(doc, VariableOptionIDs._variable_option_BibliographyStyle.ToString()) == "IEEE")
                         {
@@ -752,7 +752,7 @@ namespace NorroRio
                 Microsoft.Office.Interop.Word.Footnote newFootnote = footnotes.Add(footnoteRange, "");
 
                 Microsoft.Office.Interop.Word.Range newfootnoteRange = newFootnote.Range;
-                if (accessType == AccessType.Owner)
+                if (accessType == AccessType.AccessGranted)
                 {
                     setNumberFootnoteStyle(doc, selection, newFootnote,
                         int.Parse(getStaticVariableValue(doc, VariableOptionIDs._variable_option_FootnoteNumberStyle.ToString())));
@@ -939,6 +939,76 @@ namespace NorroRio
             }
             catch (Exception ex) { }
             return false;
+        }
+
+        /// <summary>
+        /// Value of the document variable whose name (decrypted) is name, decrypted; "[-1]" when there is none.
+        /// </summary>
+        internal static string getStaticVariableValue(Microsoft.Office.Interop.Word.Document doc, string name)
+        {
+            foreach (Variable variable in doc.Variables)
+            {
+                if (DecryptString(variable.Name) == name)
+                    return DecryptString(variable.Value) ?? "";
+            }
+            return "[-1]";
+        }
+
+        /// <summary>
+        /// Sets the value of the variable, or adds it when it is not there; encrypted keeps the value (and a new name) encrypted.
+        /// </summary>
+        internal static void setORAddStaticVariableValue(Microsoft.Office.Interop.Word.Document doc, string name, string value, bool encrypted = true)
+        {
+            foreach (Variable variable in doc.Variables)
+            {
+                if (DecryptString(variable.Name) == name)
+                {
+                    variable.Value = encrypted ? EncryptString(value) : value;
+                    return;
+                }
+            }
+
+            if (encrypted) addVariable(doc, name, value);
+            else doc.Variables.Add(name, value);
+        }
+
+        /// <summary>
+        /// Whether the document holds a variable of this name
+        /// </summary>
+        internal static bool isStaticVariableExist(Microsoft.Office.Interop.Word.Document doc, string name)
+        {
+            foreach (Variable variable in doc.Variables)
+            {
+                if (DecryptString(variable.Name) == name)
+                    return true;
+            }
+            return false;
+        }
+
+        internal static Universities getUniversity(Microsoft.Office.Interop.Word.Document doc)
+        {
+            return int.TryParse(getStaticVariableValue(doc, VariableIdentifierIDs._variable_id_University.ToString()), out int value) ? (Universities)value : Universities.Nothing;
+        }
+
+        internal static TemplateTypes getTemplateType(Microsoft.Office.Interop.Word.Document doc)
+        {
+            return int.TryParse(getStaticVariableValue(doc, VariableTypeIDs._variable_type_Template.ToString()), out int value) ? (TemplateTypes)value : TemplateTypes.Nothing;
+        }
+
+        internal static DocumentTypes getDocumentType(Microsoft.Office.Interop.Word.Document doc)
+        {
+            return int.TryParse(getStaticVariableValue(doc, VariableTypeIDs._variable_type_Document.ToString()), out int value) ? (DocumentTypes)value : DocumentTypes.Nothing;
+        }
+
+        /// <summary>
+        /// The table of contents styles TOC1..TOC9 get an indent for each level (withIndent 1) or none (withIndent 0); the document is right to left, so it is the right indent.
+        /// </summary>
+        internal static void changeIndentTOCStyles(Microsoft.Office.Interop.Word.Document doc, int withIndent)
+        {
+            WdBuiltinStyle[] tocStyles = { StyleNames.styleTOC1, StyleNames.styleTOC2, StyleNames.styleTOC3, StyleNames.styleTOC4, StyleNames.styleTOC5, StyleNames.styleTOC6, StyleNames.styleTOC7, StyleNames.styleTOC8, StyleNames.styleTOC9 };
+            if (withIndent != 0 && withIndent != 1) return;
+            for (int level = 0; level < tocStyles.Length; level++)
+                doc.Styles[tocStyles[level]].ParagraphFormat.RightIndent = withIndent == 1 ? Globals.ThisAddIn.Application.CentimetersToPoints(0.5f * level) : 0;
         }
     }
 }

@@ -528,59 +528,59 @@ namespace NorroRio
             //B Nazanin
             if (B_Nazanin == false)
             {
-                installFontPaths.Add(copyFileToTempFolder(getStream("ShivaNegar.Resources.B Nazanin.ttf"), "B_Nazanin", fileExtension: ".ttf"));
-                installFontPaths.Add(copyFileToTempFolder(getStream("ShivaNegar.Resources.B Nazanin Bold.ttf"), "B_Nazanin_Bold", fileExtension: ".ttf"));
+                installFontPaths.Add(copyFileToTempFolder(getStream("NorroRio.Resources.B Nazanin.ttf"), "B_Nazanin", fileExtension: ".ttf"));
+                installFontPaths.Add(copyFileToTempFolder(getStream("NorroRio.Resources.B Nazanin Bold.ttf"), "B_Nazanin_Bold", fileExtension: ".ttf"));
             }
             //B Zar
             if (B_Zar == false)
             {
-                installFontPaths.Add(copyFileToTempFolder(getStream("ShivaNegar.Resources.B Zar.ttf"), "B_Zar", fileExtension: ".ttf"));
-                installFontPaths.Add(copyFileToTempFolder(getStream("ShivaNegar.Resources.B Zar Bold.ttf"), "B_Zar_Bold", fileExtension: ".ttf"));
+                installFontPaths.Add(copyFileToTempFolder(getStream("NorroRio.Resources.B Zar.ttf"), "B_Zar", fileExtension: ".ttf"));
+                installFontPaths.Add(copyFileToTempFolder(getStream("NorroRio.Resources.B Zar Bold.ttf"), "B_Zar_Bold", fileExtension: ".ttf"));
             }
             //B Lotus
             if (B_Lotus == false)
             {
-                installFontPaths.Add(copyFileToTempFolder(getStream("ShivaNegar.Resources.B Lotus.ttf"), "B_Lotus", fileExtension: ".ttf"));
-                installFontPaths.Add(copyFileToTempFolder(getStream("ShivaNegar.Resources.B Lotus Bold.ttf"), "B_Lotus_Bold", fileExtension: ".ttf"));
+                installFontPaths.Add(copyFileToTempFolder(getStream("NorroRio.Resources.B Lotus.ttf"), "B_Lotus", fileExtension: ".ttf"));
+                installFontPaths.Add(copyFileToTempFolder(getStream("NorroRio.Resources.B Lotus Bold.ttf"), "B_Lotus_Bold", fileExtension: ".ttf"));
             }
             //B Yagut
             if (B_Yagut == false)
             {
-                installFontPaths.Add(copyFileToTempFolder(getStream("ShivaNegar.Resources.B Yagut.ttf"), "B_Yagut", fileExtension: ".ttf"));
-                installFontPaths.Add(copyFileToTempFolder(getStream("ShivaNegar.Resources.B Yagut Bold.ttf"), "B_Yagut_Bold", fileExtension: ".ttf"));
+                installFontPaths.Add(copyFileToTempFolder(getStream("NorroRio.Resources.B Yagut.ttf"), "B_Yagut", fileExtension: ".ttf"));
+                installFontPaths.Add(copyFileToTempFolder(getStream("NorroRio.Resources.B Yagut Bold.ttf"), "B_Yagut_Bold", fileExtension: ".ttf"));
             }
             //B Badr
             if (B_Badr == false)
             {
-                installFontPaths.Add(copyFileToTempFolder(getStream("ShivaNegar.Resources.B Badr.ttf"), "B_Badr", fileExtension: ".ttf"));
-                installFontPaths.Add(copyFileToTempFolder(getStream("ShivaNegar.Resources.B Badr Bold.ttf"), "B_Badr_Bold", fileExtension: ".ttf"));
+                installFontPaths.Add(copyFileToTempFolder(getStream("NorroRio.Resources.B Badr.ttf"), "B_Badr", fileExtension: ".ttf"));
+                installFontPaths.Add(copyFileToTempFolder(getStream("NorroRio.Resources.B Badr Bold.ttf"), "B_Badr_Bold", fileExtension: ".ttf"));
             }
             //IranNastaliq
             if (IranNastaliq == false)
             {
-                installFontPaths.Add(copyFileToTempFolder(getStream("ShivaNegar.Resources.IranNastaliq.ttf"), "IranNastaliq", fileExtension: ".ttf"));
+                installFontPaths.Add(copyFileToTempFolder(getStream("NorroRio.Resources.IranNastaliq.ttf"), "IranNastaliq", fileExtension: ".ttf"));
             }
             //Besmellah
             if (Besmellah == false)
             {
-                installFontPaths.Add(copyFileToTempFolder(getStream("ShivaNegar.Resources.Besmellah_1.ttf"), "Besmellah_1", fileExtension: ".ttf"));
-                installFontPaths.Add(copyFileToTempFolder(getStream("ShivaNegar.Resources.Besmellah_2.ttf"), "Besmellah_2", fileExtension: ".ttf"));
-                installFontPaths.Add(copyFileToTempFolder(getStream("ShivaNegar.Resources.Besmellah_3.ttf"), "Besmellah_3", fileExtension: ".ttf"));
-                installFontPaths.Add(copyFileToTempFolder(getStream("ShivaNegar.Resources.Besmellah_4.ttf"), "Besmellah_4", fileExtension: ".ttf"));
+                installFontPaths.Add(copyFileToTempFolder(getStream("NorroRio.Resources.Besmellah_1.ttf"), "Besmellah_1", fileExtension: ".ttf"));
+                installFontPaths.Add(copyFileToTempFolder(getStream("NorroRio.Resources.Besmellah_2.ttf"), "Besmellah_2", fileExtension: ".ttf"));
+                installFontPaths.Add(copyFileToTempFolder(getStream("NorroRio.Resources.Besmellah_3.ttf"), "Besmellah_3", fileExtension: ".ttf"));
+                installFontPaths.Add(copyFileToTempFolder(getStream("NorroRio.Resources.Besmellah_4.ttf"), "Besmellah_4", fileExtension: ".ttf"));
             }
             //Time New Roman
             if (Times == false)
             {
-                installFontPaths.Add(copyFileToTempFolder(getStream("ShivaNegar.Resources.TIMES.ttf"), "times", fileExtension: ".ttf"));
-                installFontPaths.Add(copyFileToTempFolder(getStream("ShivaNegar.Resources.TIMESBD.ttf"), "times_BD", fileExtension: ".ttf"));
-                installFontPaths.Add(copyFileToTempFolder(getStream("ShivaNegar.Resources.TIMESBI.ttf"), "times_BI", fileExtension: ".ttf"));
-                installFontPaths.Add(copyFileToTempFolder(getStream("ShivaNegar.Resources.TIMESI.ttf"), "times_I", fileExtension: ".ttf"));
+                installFontPaths.Add(copyFileToTempFolder(getStream("NorroRio.Resources.TIMES.ttf"), "times", fileExtension: ".ttf"));
+                installFontPaths.Add(copyFileToTempFolder(getStream("NorroRio.Resources.TIMESBD.ttf"), "times_BD", fileExtension: ".ttf"));
+                installFontPaths.Add(copyFileToTempFolder(getStream("NorroRio.Resources.TIMESBI.ttf"), "times_BI", fileExtension: ".ttf"));
+                installFontPaths.Add(copyFileToTempFolder(getStream("NorroRio.Resources.TIMESI.ttf"), "times_I", fileExtension: ".ttf"));
             }
             //Vazirmatn
             if (Vazirmatn == false)
             {
-                installFontPaths.Add(copyFileToTempFolder(getStream("ShivaNegar.Resources.Vazirmatn-Regular.ttf"), "Vazirmatn_Regular", fileExtension: ".ttf"));
-                installFontPaths.Add(copyFileToTempFolder(getStream("ShivaNegar.Resources.Vazirmatn-Bold.ttf"), "Vazirmatn_Bold", fileExtension: ".ttf"));
+                installFontPaths.Add(copyFileToTempFolder(getStream("NorroRio.Resources.Vazirmatn-Regular.ttf"), "Vazirmatn_Regular", fileExtension: ".ttf"));
+                installFontPaths.Add(copyFileToTempFolder(getStream("NorroRio.Resources.Vazirmatn-Bold.ttf"), "Vazirmatn_Bold", fileExtension: ".ttf"));
             }
             return installFontPaths;
         }
@@ -636,6 +636,19 @@ namespace NorroRio
             if ((c >= 'A' && c <= 'Z') || (c >= 'a' && c <= 'z'))
                 return true;
             return false;
+        }
+
+        /// <summary>
+        /// Access to the document as hasAccess gives it, but a document outside the workspace folder is AccessDenied_NotExistInWorksapce unless it is read-only; Item2 is the document's file.
+        /// </summary>
+        internal static Tuple<AccessType, string> CheckDocument(Document doc)
+        {
+            var access = hasAccess(doc);
+            var workspace = NorroRio.Properties.Settings.Default.WorkSpaceDirectory.Replace('\\', Path.DirectorySeparatorChar);
+            var fullName = doc.FullName.Replace('\\', Path.DirectorySeparatorChar);
+            if (access != AccessType.AccessDenied_OpenedAsReadOnly && !fullName.StartsWith(workspace, StringComparison.OrdinalIgnoreCase))
+                access = AccessType.AccessDenied_NotExistInWorksapce;
+            return Tuple.Create(access, doc.FullName);
         }
     }
 }

@@ -12,7 +12,7 @@ using System.Windows;
 using Application = Microsoft.Office.Interop.Word.Application;
 using MessageBox = System.Windows.MessageBox;
 using Window = Microsoft.Office.Interop.Word.Window;
-using ShivaNegar.Classes;
+using NorroRio.Classes;
 using NorroRio.Constants;
 namespace NorroRio
 {
@@ -269,5 +269,61 @@ namespace NorroRio
                 return false;
             }
         }
+
+        /// <summary>
+        /// For each name asked (with its default), the value to send (Key: the document's variable, or the default when the document has none) and the default (Value); missing lists the names the document does not hold.
+        /// </summary>
+        internal static Tuple<Dictionary<string, KeyValuePair<string, string>>> GetConfigFunction(Document doc, Dictionary<string, string> variables, out List<string> missing)
+        {
+            var values = new Dictionary<string, KeyValuePair<string, string>>();
+            missing = new List<string>();
+            foreach (var variable in variables)
+            {
+                string value = getStaticVariableValue(doc, variable.Key);
+                if (value == "[-1]")
+                {
+                    missing.Add(variable.Key);
+                    value = variable.Value;
+                }
+                values.Add(variable.Key, new KeyValuePair<string, string>(value, variable.Value));
+            }
+            return Tuple.Create(values);
+        }
+
+        /// <summary>
+        /// The value given, or when it is empty the one the local config file keeps under key.
+        /// </summary>
+        internal static string setLoadValueFromLocalConfigs(string key, string value)
+        {
+            return !string.IsNullOrEmpty(value) ? value : ClientConfigForWord.ReadFromLocalFile(key, "");
+        }
+
+        /// <summary>
+        /// Writes the variable fields' values into their content controls: all of them for "ALL", else the one named.
+        /// </summary>
+        internal static void updateByCurrentConnection(Document doc, string variableFieldName)
+        {
+            foreach (var relation in getRelationContentControlAndVariableFieldNames())
+                if (variableFieldName == "ALL" || variableFieldName == relation.Key)
+                    changeContentControlContents(doc, relation.Value.ToString(), getStaticVariableValue(doc, relation.Key));
+        }
+
+        [DllImport("user32.dll", CharSet = CharSet.Unicode)]
+        private static extern IntPtr FindWindow(string lpClassName, string lpWindowName);
+
+        [DllImport("user32.dll", CharSet = CharSet.Unicode)]
+        private static extern IntPtr FindWindowEx(IntPtr hwndParent, IntPtr hwndChildAfter, string lpszClass, string lpszWindow);
+
+        [DllImport("user32.dll", CharSet = CharSet.Unicode)]
+        private static extern int SendMessage(IntPtr hWnd, int Msg, int wParam, int lParam);
+
+        [DllImport("user32.dll", CharSet = CharSet.Unicode)]
+        private static extern int SendMessage(IntPtr hWnd, int Msg, int wParam, StringBuilder lParam);
+
+        [DllImport("user32.dll")]
+        private static extern bool SetWindowPos(IntPtr hWnd, IntPtr hWndInsertAfter, int X, int Y, int cx, int cy, int uFlags);
+
+        private const int WM_GETTEXTLENGTH = 0x000E;
+        private const int BM_CLICK = 0x00F5;
     }
 }

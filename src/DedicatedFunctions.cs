@@ -1,8 +1,8 @@
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Word;
 using NorroRio.Constants;
-using ShivaNegar.Models;
-using ShivaNegar.Templates;
+using NorroRio.Models;
+using NorroRio.Templates;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -551,5 +551,10 @@ namespace NorroRio
             }
             Globals.ThisAddIn.Application.UndoRecord.EndCustomRecord();
         }
+
+        /// <summary>
+        /// IDs of the last canvas and group items visited by convertToGrayScaleShape
+        /// </summary>
+        internal static int previousCanvasShapeId, previousGroupShapeId;
     }
 }

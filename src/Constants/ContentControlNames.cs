@@ -39,5 +39,6 @@ namespace NorroRio.Constants
         /// Each visible chapter title has a hidden counterpart with the same number.
         /// </summary>
         _field_Hidden_Chapter1_Title, _field_Hidden_Chapter2_Title, _field_Hidden_Chapter3_Title, _field_Hidden_Chapter4_Title, _field_Hidden_Chapter5_Title, _field_Hidden_Chapter6_Title, _field_Hidden_Chapter7_Title, _field_Hidden_Chapter8_Title, _field_Hidden_Chapter9_Title, _field_Hidden_Chapter10_Title,
+        documentAge,
     }
 }

@@ -36,5 +36,6 @@ namespace NorroRio.Constants
         _variable_field_DefenseDate_En = 23,
         _variable_field_AcademicDegree_Fa = 24,
         _variable_field_AcademicDegree_En = 25,
+        computerName = 26,
     }
 }

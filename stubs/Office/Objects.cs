@@ -1,0 +1,403 @@
+// Stand-in for Microsoft Word (the host): tables (each cell its own story), pictures and shapes
+// with their fill, line and text colours, and equations (OMath), written for NorroRio's calls.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Microsoft.Office.Core;
+
+namespace Microsoft.Office.Interop.Word
+{
+    public class Cell
+    {
+        internal readonly Story Story;
+        internal Cell(Document doc) => Story = new Story(doc, 0, "");
+        public Range Range => new Range(Story, 0, Story.Length);
+        public float Width { get; set; }
+    }
+
+    public class Cells : IEnumerable
+    {
+        private readonly Table table;
+        private readonly int column;
+        internal Cells(Table table, int column)
+        {
+            this.table = table;
+            this.column = column;
+        }
+        private List<Cell> Items => table.Grid.Where(row => column < row.Count && row[column] != null).Select(row => row[column]).ToList();
+        public int Count => Items.Count;
+        public Cell this[int Index] => Items[Index - 1];
+
+        /// <summary>Joins the column's cells into its first, their text one paragraph each.</summary>
+        public void Merge(object MergeTo = null)
+        {
+            var items = Items;
+            items[0].Story.Replace(0, items[0].Story.Length, string.Join("\r", items.Select(c => c.Story.Text)));
+            foreach (var row in table.Grid.Skip(1)) if (column < row.Count) row[column] = null;
+        }
+
+        public IEnumerator GetEnumerator() => Items.GetEnumerator();
+    }
+
+    public class Column
+    {
+        private readonly Table table;
+        internal readonly int Index0;
+        internal Column(Table table, int index)
+        {
+            this.table = table;
+            Index0 = index;
+        }
+        public Cells Cells => new Cells(table, Index0);
+        public float Width
+        {
+            get => Cells.Count > 0 ? Cells[1].Width : 0;
+            set { foreach (Cell cell in Cells) cell.Width = value; }
+        }
+    }
+
+    public class Columns : IEnumerable
+    {
+        private readonly Table table;
+        internal Columns(Table table) => this.table = table;
+        public int Count => table.Grid.Max(row => row.Count);
+        public Column this[int Index] => new Column(table, Index - 1);
+
+        /// <summary>A new column before the one given, or at the end.</summary>
+        public Column Add(object BeforeColumn = null)
+        {
+            int at = BeforeColumn is Column c ? c.Index0 : Count;
+            foreach (var row in table.Grid) row.Insert(Math.Min(at, row.Count), new Cell(table.Document));
+            return this[at + 1];
+        }
+
+        public IEnumerator GetEnumerator() => Enumerable.Range(1, Count).Select(i => this[i]).GetEnumerator();
+    }
+
+    public class Rows
+    {
+        private readonly Table table;
+        internal Rows(Table table) => this.table = table;
+        public int Count => table.Grid.Count;
+        public WdRowAlignment Alignment { get; set; }
+    }
+
+    /// <summary>A table stands in its story as one "\a" character; its cells hold their own text.</summary>
+    public class Table
+    {
+        internal Range Anchor;
+        internal readonly List<List<Cell>> Grid;
+
+        internal Table(Document doc, int rows, int columns)
+        {
+            Document = doc;
+            Grid = Enumerable.Range(0, rows).Select(r => Enumerable.Range(0, columns).Select(c => new Cell(doc)).ToList()).ToList();
+            Rows = new Rows(this);
+        }
+
+        internal Document Document { get; }
+        public string ID { get; set; }
+        public WdTableDirection TableDirection { get; set; } = WdTableDirection.wdTableDirectionLtr;
+        public Borders Borders { get; } = new Borders();
+        public Rows Rows { get; }
+        public Columns Columns => new Columns(this);
+        public WdPreferredWidthType PreferredWidthType { get; set; } = WdPreferredWidthType.wdPreferredWidthAuto;
+        public float PreferredWidth { get; set; }
+        public WdAutoFitBehavior AutoFit { get; private set; } = WdAutoFitBehavior.wdAutoFitFixed;
+        public void AutoFitBehavior(WdAutoFitBehavior Behavior) => AutoFit = Behavior;
+        public Cell Cell(int Row, int Column) => Grid[Row - 1][Column - 1] ?? throw Errors.Com("The requested member of the collection does not exist.");
+        internal IEnumerable<Cell> AllCells => Grid.SelectMany(row => row).Where(c => c != null);
+        public Range Range => new TableRange(this);
+    }
+
+    /// <summary>A table's range: the text of its cells, each ended by "\r\a", and their paragraphs.</summary>
+    internal class TableRange : Range
+    {
+        private readonly Table table;
+        internal TableRange(Table table) : base(table.Anchor.Story, table.Anchor.Start, table.Anchor.End) => this.table = table;
+
+        public override string Text
+        {
+            get => string.Concat(table.Grid.Select(row => string.Concat(row.Where(c => c != null).Select(c => c.Story.Text + "\r\a")) + "\r\a"));
+            set => throw Errors.Com("A table's text is set through its cells.");
+        }
+
+        public override ParagraphFormat ParagraphFormat => new ParagraphFormat(
+            key => table.AllCells.First().Range.GetPara(key),
+            (key, value) => { foreach (var cell in table.AllCells) cell.Range.SetPara(key, value); });
+
+        public override Font Font => new Font(
+            key => table.AllCells.First().Range.GetFont(key),
+            (key, value) => { foreach (var cell in table.AllCells) cell.Range.SetFont(key, value); });
+    }
+
+    public class Tables : IEnumerable
+    {
+        private readonly Document doc;
+        private readonly List<Table> items;
+        internal Tables(Document doc, List<Table> items)
+        {
+            this.doc = doc;
+            this.items = items;
+        }
+        public int Count => items.Count;
+        public Table this[int Index] => items[Index - 1];
+
+        public Table Add(Range Range, int NumRows, int NumColumns, object DefaultTableBehavior = null, object AutoFitBehavior = null)
+        {
+            var table = new Table(doc, NumRows, NumColumns);
+            int start = Range.Start;
+            Range.Text = "\a";
+            table.Anchor = new Range(Range.Story, start, start + 1);
+            if (AutoFitBehavior is WdAutoFitBehavior fit) table.AutoFitBehavior(fit);
+            doc.Tables_.Add(table);
+            items.Add(table);
+            return table;
+        }
+
+        public IEnumerator GetEnumerator() => items.GetEnumerator();
+    }
+
+    public class PictureFormat
+    {
+        public MsoPictureColorType ColorType { get; set; } = MsoPictureColorType.msoPictureAutomatic;
+    }
+
+    public class Chart
+    {
+        public object ChartColor { get; set; }
+    }
+
+    public class WrapFormat
+    {
+        public WdWrapType Type { get; set; } = WdWrapType.wdWrapInline;
+        public WdWrapSideType Side { get; set; }
+        public float DistanceTop { get; set; }
+        public float DistanceBottom { get; set; }
+    }
+
+    /// <summary>The text of a shape: a story of its own.</summary>
+    public class TextFrame
+    {
+        internal readonly Story Story;
+        internal TextFrame(Document doc) => Story = new Story(doc, WdStoryType.wdTextFrameStory, "");
+        public int HasText => Story.Text.Trim().Length > 0 ? -1 : 0;
+        public Range TextRange => new Range(Story, 0, Story.Length);
+    }
+
+    /// <summary>What pictures and shapes share: picture, chart and SmartArt parts, colours and size.</summary>
+    public abstract class Drawing
+    {
+        private float width, height;
+        internal Range Anchor;
+        internal string ImagePath;
+        public PictureFormat PictureFormat { get; } = new PictureFormat();
+        public Chart Chart { get; } = new Chart();
+        public SmartArt SmartArt { get; } = new SmartArt();
+        public FillFormat Fill { get; } = new FillFormat();
+        public LineFormat Line { get; } = new LineFormat();
+        public MsoTriState LockAspectRatio { get; set; } = MsoTriState.msoFalse;
+
+        public float Width
+        {
+            get => width;
+            set
+            {
+                if (LockAspectRatio == MsoTriState.msoTrue && width > 0) height = height * value / width;
+                width = value;
+            }
+        }
+
+        public float Height
+        {
+            get => height;
+            set
+            {
+                if (LockAspectRatio == MsoTriState.msoTrue && height > 0) width = width * value / height;
+                height = value;
+            }
+        }
+
+        internal void SetSize(float w, float h)
+        {
+            width = w;
+            height = h;
+        }
+    }
+
+    public class InlineShape : Drawing
+    {
+        internal InlineShape(WdInlineShapeType type) => Type = type;
+        public WdInlineShapeType Type { get; internal set; }
+        public Borders Borders { get; } = new Borders();
+        public Range Range => new Range(Anchor.Story, Anchor.Start, Anchor.End);
+
+        /// <summary>Takes the picture out of the text and floats it, anchored where it stood.</summary>
+        public Shape ConvertToShape()
+        {
+            var doc = Anchor.Document;
+            var shape = new Shape(doc, Type == WdInlineShapeType.wdInlineShapePicture ? MsoShapeType.msoPicture : MsoShapeType.msoAutoShape) { ImagePath = ImagePath };
+            shape.SetSize(Width, Height);
+            int at = Anchor.Start;
+            Range.Text = "";
+            doc.InlineShapes_.Remove(this);
+            shape.Anchor = new Range(Anchor.Story, at, at);
+            doc.Shapes_.Add(shape);
+            return shape;
+        }
+    }
+
+    public class InlineShapes : IEnumerable
+    {
+        private readonly Range where;
+        internal InlineShapes(Range where) => this.where = where;
+        private List<InlineShape> Items => where.Document.InlineShapes_.Where(s => !s.Anchor.Removed && where.Holds(s.Anchor)).ToList();
+        public int Count => Items.Count;
+        public InlineShape this[int Index] => Items[Index - 1];
+
+        /// <summary>Puts the picture of the file in the text ("\x01"), sized from the image at 96 dpi.</summary>
+        public InlineShape AddPicture(string FileName, object LinkToFile = null, object SaveWithDocument = null, object Range = null)
+        {
+            if (!File.Exists(FileName)) throw new FileNotFoundException("The picture file was not found.", FileName);
+            var shape = new InlineShape(WdInlineShapeType.wdInlineShapePicture) { ImagePath = FileName };
+            using (var image = global::System.Drawing.Image.FromStream(new MemoryStream(File.ReadAllBytes(FileName))))
+                shape.SetSize(image.Width * 0.75f, image.Height * 0.75f);
+            var at = Range as Range ?? where;
+            int start = at.Start;
+            new Range(at.Story, at.Start, at.End).Text = "\x01";
+            shape.Anchor = new Range(at.Story, start, start + 1);
+            where.Document.InlineShapes_.Add(shape);
+            return shape;
+        }
+
+        public IEnumerator GetEnumerator() => Items.GetEnumerator();
+    }
+
+    public class Shape : Drawing
+    {
+        private static int lastId;
+        private readonly Document doc;
+        internal readonly List<Shape> Items = new List<Shape>();
+
+        internal Shape(Document doc, MsoShapeType type)
+        {
+            this.doc = doc;
+            Type = type;
+            ID = ++lastId;
+            TextFrame = new TextFrame(doc);
+        }
+
+        public int ID { get; }
+        public MsoShapeType Type { get; }
+        public float Top { get; set; }
+        public float Left { get; set; }
+        public WdRelativeVerticalPosition RelativeVerticalPosition { get; set; } = WdRelativeVerticalPosition.wdRelativeVerticalPositionParagraph;
+        public WrapFormat WrapFormat { get; } = new WrapFormat();
+        public TextFrame TextFrame { get; }
+        public CanvasShapes CanvasItems => new CanvasShapes(Items);
+        public GroupShapes GroupItems => new GroupShapes(Items);
+
+        public void Select(object Replace = null)
+        {
+            var selection = doc.ActiveWindow.Selection;
+            selection.MoveTo(Anchor);
+            selection.SelectedShape = this;
+        }
+    }
+
+    public class CanvasShapes : IEnumerable
+    {
+        private readonly List<Shape> items;
+        internal CanvasShapes(List<Shape> items) => this.items = items;
+        public int Count => items.Count;
+        public IEnumerator GetEnumerator() => items.GetEnumerator();
+    }
+
+    public class GroupShapes : IEnumerable
+    {
+        private readonly List<Shape> items;
+        internal GroupShapes(List<Shape> items) => this.items = items;
+        public int Count => items.Count;
+        public IEnumerator GetEnumerator() => items.GetEnumerator();
+    }
+
+    public class Shapes : IEnumerable
+    {
+        private readonly Document doc;
+        internal Shapes(Document doc) => this.doc = doc;
+        public int Count => doc.ShapeList.Count();
+        public IEnumerator GetEnumerator() => doc.ShapeList.GetEnumerator();
+    }
+
+    public class ShapeRange : IEnumerable
+    {
+        private readonly List<Shape> items;
+        internal ShapeRange(List<Shape> items) => this.items = items;
+        public int Count => items.Count;
+        private Shape First => items.Count > 0 ? items[0] : throw new ArgumentException("The shape range is empty.");
+        public FillFormat Fill => First.Fill;
+        public LineFormat Line => First.Line;
+        public TextFrame TextFrame => First.TextFrame;
+
+        /// <summary>Centres the shapes across the page (msoAlignCenters) or down it (msoAlignMiddles).</summary>
+        public void Align(MsoAlignCmd Align, int RelativeTo)
+        {
+            foreach (var shape in items)
+            {
+                var page = shape.Anchor.PageSetup;
+                if (Align == MsoAlignCmd.msoAlignCenters) shape.Left = (page.PageWidth - shape.Width) / 2;
+                else if (Align == MsoAlignCmd.msoAlignMiddles) shape.Top = (page.PageHeight - shape.Height) / 2;
+            }
+        }
+
+        public IEnumerator GetEnumerator() => items.GetEnumerator();
+    }
+
+    public class OMathArgs
+    {
+        internal readonly List<OMath> Items = new List<OMath>();
+        public int Count => Items.Count;
+        public OMath Item(int Index) => Items[Index - 1];
+    }
+
+    public class OMathFunction
+    {
+        public OMathArgs Args { get; } = new OMathArgs();
+    }
+
+    public class OMathFunctions : IEnumerable
+    {
+        internal readonly List<OMathFunction> Items = new List<OMathFunction>();
+        public int Count => Items.Count;
+        public IEnumerator GetEnumerator() => Items.ToList().GetEnumerator();
+    }
+
+    /// <summary>An equation: a range of math text with its functions, whose arguments are equations too.</summary>
+    public class OMath
+    {
+        internal OMath(Range range) => Range = range;
+        public Range Range { get; }
+        public OMathFunctions Functions { get; } = new OMathFunctions();
+        internal bool NormalText;
+        public void ConvertToNormalText() => NormalText = true;
+    }
+
+    public class OMaths : IEnumerable
+    {
+        private readonly Range where;
+        internal OMaths(Range where) => this.where = where;
+        private List<OMath> Items => where.Document.OMaths_.Where(m => !m.Range.Removed && where.Holds(m.Range)).ToList();
+        public int Count => Items.Count;
+
+        public Range Add(Range Range)
+        {
+            var math = new OMath(new Range(Range.Story, Range.Start, Range.End, true));
+            where.Document.OMaths_.Add(math);
+            return math.Range;
+        }
+
+        public IEnumerator GetEnumerator() => Items.GetEnumerator();
+    }
+}
