@@ -6,6 +6,7 @@ namespace Microsoft.Office.Core
     public enum MsoPictureColorType { msoPictureAutomatic = 1, msoPictureGrayscale = 2, msoPictureBlackAndWhite = 3 }
     public enum MsoFillType { msoFillSolid = 1, msoFillGradient = 3 }
     public enum MsoAlignCmd { msoAlignLefts = 0, msoAlignCenters = 1, msoAlignMiddles = 4 }
+    public enum MsoTextOrientation { msoTextOrientationHorizontal = 1 }
     public enum MsoShapeType
     {
         msoAutoShape = 1, msoChart = 3, msoEmbeddedOLEObject = 7, msoGroup = 6, msoLinkedOLEObject = 10,

@@ -328,6 +328,17 @@ namespace Microsoft.Office.Interop.Word
         private readonly Document doc;
         internal Shapes(Document doc) => this.doc = doc;
         public int Count => doc.ShapeList.Count();
+
+        /// <summary>A floating text box anchored at the range given, or at the start of the document.</summary>
+        public Shape AddTextbox(MsoTextOrientation Orientation, float Left, float Top, float Width, float Height, object Anchor = null)
+        {
+            var at = Anchor as Range ?? doc.Range(0, 0);
+            var shape = new Shape(doc, MsoShapeType.msoTextBox) { Left = Left, Top = Top, Anchor = new Range(at.Story, at.Start, at.Start) };
+            shape.SetSize(Width, Height);
+            doc.Shapes_.Add(shape);
+            return shape;
+        }
+
         public IEnumerator GetEnumerator() => doc.ShapeList.GetEnumerator();
     }
 
