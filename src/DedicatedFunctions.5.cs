@@ -795,7 +795,7 @@ namespace NorroRio
                 else if (index == 1) selection.FootnoteOptions.LayoutColumns = 2;
                 else if (index == -1)
                 {
-                    setORAddStaticVariableValue(doc, VariableOptionIDs._variable_option_FootnoteNumberStyle.ToString(), "0", false);
+                    setORAddStaticVariableValue(doc, VariableOptionIDs._variable_option_FootnoteStyle.ToString(), "0", false);
                     selectFootnoteStyle(doc, selection, "0");
                 }
             }

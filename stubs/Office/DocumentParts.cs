@@ -535,6 +535,7 @@ namespace Microsoft.Office.Interop.Word
         private readonly List<Footnote> items = new List<Footnote>();
         internal readonly Story Story;
         private Story separator;
+        private Selection typing;
 
         internal Footnotes(Document doc)
         {
@@ -557,7 +558,16 @@ namespace Microsoft.Office.Interop.Word
             Story.Replace(at, at, "\x02 " + text + "\r");
             var footnote = new Footnote(new Range(mark.Story, mark.Start, mark.End), new Range(Story, at + 2, at + 2 + text.Length, true));
             items.Add(footnote);
+            typing?.MoveTo(new Range(Story, footnote.Range.End, footnote.Range.End));
             return footnote;
+        }
+
+        /// <summary>These footnotes reached through a selection: as in Word, Add moves that selection into the new footnote's text.</summary>
+        internal Footnotes Through(Selection selection)
+        {
+            var view = (Footnotes)MemberwiseClone();
+            view.typing = selection;
+            return view;
         }
 
         public Range Separator => new Range(separator, 0, separator.Length);

@@ -50,7 +50,7 @@ namespace Microsoft.Office.Interop.Word
         public OMaths OMaths => Current.OMaths;
         public FootnoteOptions FootnoteOptions => Doc.FootnoteOptions;
         public EndnoteOptions EndnoteOptions => Doc.EndnoteOptions;
-        public Footnotes Footnotes => Doc.Footnotes;
+        public Footnotes Footnotes => Doc.Footnotes.Through(this);
         public void RtlPara() => ParagraphFormat.ReadingOrder = WdReadingOrder.wdReadingOrderRtl;
         public void LtrPara() => ParagraphFormat.ReadingOrder = WdReadingOrder.wdReadingOrderLtr;
 
