@@ -495,6 +495,16 @@ namespace Microsoft.Office.Interop.Word
         internal Fields(List<Field> items) => this.items = items;
         public int Count => items.Count;
         public Field this[int Index] => items[Index - 1];
+
+        /// <summary>A field whose result is the range given; the text after a sequence field's type is its label.</summary>
+        public Field Add(Range Range, object Type = null, object Text = null, object PreserveFormatting = null)
+        {
+            var field = new Field(Type is WdFieldType t ? t : WdFieldType.wdFieldEmpty, new Range(Range.Story, Range.Start, Range.End, true), Text as string);
+            Range.Document.Fields_.Add(field);
+            items.Add(field);
+            return field;
+        }
+
         public int Update()
         {
             foreach (var field in items) field.Update();

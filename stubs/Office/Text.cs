@@ -142,6 +142,8 @@ namespace Microsoft.Office.Interop.Word
         /// <summary>Replaces part of the story and leaves this range over the new text.</summary>
         internal void Edit(int s, int e, string text, Props font = null)
         {
+            // Word keeps a story's last paragraph mark: an edit that would take it away stops before it.
+            if (e > s && e == Story.Length && Story.Buffer[e - 1] == '\r' && !text.EndsWith("\r")) e--;
             Document.CheckEdit(Story, s, e, text);
             Story.Replace(s, e, text, font);
             Set(s, s + text.Length);
