@@ -15,6 +15,7 @@ namespace Microsoft.Office.Interop.Word
         private static int created;
         private readonly List<Section> sections = new List<Section>();
         private Template attached;
+        private FileStream templateFile;
         internal readonly Story MainStory;
         internal readonly List<ContentControl> ContentControls_ = new List<ContentControl>();
         internal readonly List<Table> Tables_ = new List<Table>();
@@ -93,6 +94,9 @@ namespace Microsoft.Office.Interop.Word
         {
             var name = Template as string;
             attached = string.IsNullOrEmpty(name) ? null : new Template(name);
+            // Word keeps an attached template's file open: others may read it but not overwrite it.
+            templateFile?.Dispose();
+            templateFile = attached != null && File.Exists(name) ? new FileStream(name, FileMode.Open, FileAccess.Read, FileShare.Read) : null;
         }
 
         /// <summary>Writes the main text to the document's file.</summary>
@@ -107,6 +111,7 @@ namespace Microsoft.Office.Interop.Word
         {
             if (SaveChanges is WdSaveOptions save && save == WdSaveOptions.wdSaveChanges) Save();
             Application.DocumentList.Remove(this);
+            templateFile?.Dispose();
             ActiveWindow.Closed = true;
             if (Application.Active == this) Application.Active = Application.DocumentList.LastOrDefault();
         }
