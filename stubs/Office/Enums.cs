@@ -67,6 +67,7 @@ namespace Microsoft.Office.Interop.Word
     public enum WdMovementType { wdMove = 0, wdExtend = 1 }
     public enum WdNoteNumberStyle { wdNoteNumberStyleArabic = 0 }
     public enum WdNumberingRule { wdRestartContinuous = 0, wdRestartSection = 1, wdRestartPage = 2 }
+    public enum WdOMathFunctionType { wdOMathFunctionFrac = 7 }
     public enum WdParagraphAlignment
     {
         wdAlignParagraphLeft = 0, wdAlignParagraphCenter = 1, wdAlignParagraphRight = 2,

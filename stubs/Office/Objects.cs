@@ -30,11 +30,11 @@ namespace Microsoft.Office.Interop.Word
         public int Count => Items.Count;
         public Cell this[int Index] => Items[Index - 1];
 
-        /// <summary>Joins the column's cells into its first, their text one paragraph each.</summary>
+        /// <summary>Joins the column's cells into its first, the text of each non-empty cell one paragraph.</summary>
         public void Merge(object MergeTo = null)
         {
             var items = Items;
-            items[0].Story.Replace(0, items[0].Story.Length, string.Join("\r", items.Select(c => c.Story.Text)));
+            items[0].Story.Replace(0, items[0].Story.Length, string.Join("\r", items.Select(c => c.Story.Text).Where(t => t != "")));
             foreach (var row in table.Grid.Skip(1)) if (column < row.Count) row[column] = null;
         }
 
@@ -65,10 +65,10 @@ namespace Microsoft.Office.Interop.Word
         public int Count => table.Grid.Max(row => row.Count);
         public Column this[int Index] => new Column(table, Index - 1);
 
-        /// <summary>A new column before the one given, or at the end.</summary>
+        /// <summary>A new column at the end, or just left of the one given: before it, or after it in a right-to-left table.</summary>
         public Column Add(object BeforeColumn = null)
         {
-            int at = BeforeColumn is Column c ? c.Index0 : Count;
+            int at = BeforeColumn is Column c ? c.Index0 + (table.TableDirection == WdTableDirection.wdTableDirectionRtl ? 1 : 0) : Count;
             foreach (var row in table.Grid) row.Insert(Math.Min(at, row.Count), new Cell(table.Document));
             return this[at + 1];
         }
@@ -196,8 +196,10 @@ namespace Microsoft.Office.Interop.Word
         public PictureFormat PictureFormat { get; } = new PictureFormat();
         public Chart Chart { get; } = new Chart();
         public SmartArt SmartArt { get; } = new SmartArt();
-        public FillFormat Fill { get; } = new FillFormat();
-        public LineFormat Line { get; } = new LineFormat();
+        private readonly FillFormat fill = new FillFormat();
+        private readonly LineFormat line = new LineFormat();
+        public FillFormat Fill => Live(fill);
+        public LineFormat Line => Live(line);
         public MsoTriState LockAspectRatio { get; set; } = MsoTriState.msoFalse;
 
         public float Width
@@ -219,6 +221,9 @@ namespace Microsoft.Office.Interop.Word
                 height = value;
             }
         }
+
+        /// <summary>A drawing whose anchor was deleted with its text is gone, as Word reports it.</summary>
+        private T Live<T>(T part) => Anchor != null && Anchor.Removed ? throw Errors.Com("Object has been deleted.", -2146822463) : part;
 
         internal void SetSize(float w, float h)
         {
@@ -296,7 +301,7 @@ namespace Microsoft.Office.Interop.Word
         public WdRelativeVerticalPosition RelativeVerticalPosition { get; set; } = WdRelativeVerticalPosition.wdRelativeVerticalPositionParagraph;
         public WrapFormat WrapFormat { get; } = new WrapFormat();
         public TextFrame TextFrame { get; }
-        public CanvasShapes CanvasItems => new CanvasShapes(Items);
+        public CanvasShapes CanvasItems => new CanvasShapes(this);
         public GroupShapes GroupItems => new GroupShapes(Items);
 
         public void Select(object Replace = null)
@@ -309,9 +314,24 @@ namespace Microsoft.Office.Interop.Word
 
     public class CanvasShapes : IEnumerable
     {
+        private readonly Shape canvas;
         private readonly List<Shape> items;
-        internal CanvasShapes(List<Shape> items) => this.items = items;
+        internal CanvasShapes(Shape canvas)
+        {
+            this.canvas = canvas;
+            items = canvas.Items;
+        }
         public int Count => items.Count;
+
+        /// <summary>A shape drawn on the canvas, anchored with it.</summary>
+        public Shape AddShape(int Type, float Left, float Top, float Width, float Height)
+        {
+            var shape = new Shape(canvas.Anchor.Document, MsoShapeType.msoAutoShape) { Left = Left, Top = Top, Anchor = canvas.Anchor };
+            shape.SetSize(Width, Height);
+            items.Add(shape);
+            return shape;
+        }
+
         public IEnumerator GetEnumerator() => items.GetEnumerator();
     }
 
@@ -328,6 +348,27 @@ namespace Microsoft.Office.Interop.Word
         private readonly Document doc;
         internal Shapes(Document doc) => this.doc = doc;
         public int Count => doc.ShapeList.Count();
+
+        /// <summary>A floating shape anchored at the start of the paragraph of Anchor (or of the selection).</summary>
+        private Shape Add(MsoShapeType type, float left, float top, float width, float height, object anchor)
+        {
+            var at = anchor as Range ?? doc.ActiveWindow.Selection.Range;
+            int start = at.Story.ParagraphStart(at.Start);
+            var shape = new Shape(doc, type) { Left = left, Top = top, Anchor = new Range(at.Story, start, start) };
+            shape.SetSize(width, height);
+            doc.Shapes_.Add(shape);
+            return shape;
+        }
+
+        public Shape AddShape(int Type, float Left, float Top, float Width, float Height, object Anchor = null) => Add(MsoShapeType.msoAutoShape, Left, Top, Width, Height, Anchor);
+        public Shape AddCanvas(float Left, float Top, float Width, float Height, object Anchor = null) => Add(MsoShapeType.msoCanvas, Left, Top, Width, Height, Anchor);
+
+        public Shape AddChart2(int Style = -1, object Type = null, object Left = null, object Top = null, object Width = null, object Height = null, object Anchor = null, object NewLayout = null)
+            => Add(MsoShapeType.msoChart, Left as float? ?? 0, Top as float? ?? 0, Width as float? ?? 360, Height as float? ?? 216, Anchor);
+
+        /// <summary>The shapes of the given 1-based indexes (one or an array).</summary>
+        public ShapeRange Range(object Index) => new ShapeRange((Index as Array ?? new[] { Index }).Cast<object>().Select(i => doc.ShapeList.ElementAt((int)i - 1)).ToList());
+
         public IEnumerator GetEnumerator() => doc.ShapeList.GetEnumerator();
     }
 
@@ -340,6 +381,17 @@ namespace Microsoft.Office.Interop.Word
         public FillFormat Fill => First.Fill;
         public LineFormat Line => First.Line;
         public TextFrame TextFrame => First.TextFrame;
+
+        /// <summary>One group shape holding the range's shapes, which leave the document's shapes.</summary>
+        public Shape Group()
+        {
+            var doc = First.Anchor.Document;
+            var group = new Shape(doc, MsoShapeType.msoGroup) { Anchor = First.Anchor };
+            group.Items.AddRange(items);
+            doc.Shapes_.RemoveAll(items.Contains);
+            doc.Shapes_.Add(group);
+            return group;
+        }
 
         /// <summary>Centres the shapes across the page (msoAlignCenters) or down it (msoAlignMiddles).</summary>
         public void Align(MsoAlignCmd Align, int RelativeTo)
@@ -371,6 +423,17 @@ namespace Microsoft.Office.Interop.Word
     {
         internal readonly List<OMathFunction> Items = new List<OMathFunction>();
         public int Count => Items.Count;
+
+        /// <summary>A function whose arguments (two for a fraction, else one unless given) are equations over the range.</summary>
+        public OMathFunction Add(Range Range, WdOMathFunctionType Type, object NumArgs = null, object NumCols = null)
+        {
+            var function = new OMathFunction();
+            int count = NumArgs as int? ?? (Type == WdOMathFunctionType.wdOMathFunctionFrac ? 2 : 1);
+            for (int i = 0; i < count; i++) function.Args.Items.Add(new OMath(new Range(Range.Story, Range.Start, Range.End)));
+            Items.Add(function);
+            return function;
+        }
+
         public IEnumerator GetEnumerator() => Items.ToList().GetEnumerator();
     }
 
