@@ -142,8 +142,9 @@ namespace Microsoft.Office.Interop.Word
         /// <summary>Replaces part of the story and leaves this range over the new text.</summary>
         internal void Edit(int s, int e, string text, Props font = null)
         {
-            // Word keeps a story's last paragraph mark: an edit that would take it away stops before it.
-            if (e > s && e == Story.Length && Story.Buffer[e - 1] == '\r' && !text.EndsWith("\r")) e--;
+            // Word keeps a story's last paragraph mark (a table cell ends with its own mark instead):
+            // an edit that would take it away stops before it.
+            if (Story.Type != 0 && e > s && e == Story.Length && Story.Buffer[e - 1] == '\r' && !text.EndsWith("\r")) e--;
             Document.CheckEdit(Story, s, e, text);
             Story.Replace(s, e, text, font);
             Set(s, s + text.Length);

@@ -60,7 +60,7 @@ namespace NorroRio.Tests
                     string other = on ? Zwnj : " ";
                     Assert.Equal($"متن{Zwnj}ها\x02\r", doc.Content.Text);
                     Assert.Equal($"پانویس{other}ها", doc.Footnotes[1].Range.Text);
-                    Assert.Equal($"سرصفحه{other}ها", header.Range.Text);
+                    Assert.Equal($"سرصفحه{other}ها\r", header.Range.Text);
                     Assert.Equal($"کادر{other}ها", box.TextFrame.TextRange.Text);
                     Assert.Equal(on ? 4 : 1, form.Count);
                 }
