@@ -73,6 +73,7 @@ namespace Microsoft.Office.Interop.Word
             int delta = text.Length - (end - start);
             var charFont = font ?? FontAt(end > start ? start + 1 : start);
             var para = ParaProps(MarkIndex(end));
+            string removed = Buffer.ToString(start, end - start);
             Buffer.Remove(start, end - start).Insert(start, text);
             Fonts.RemoveRange(start, end - start);
             Paras.RemoveRange(start, end - start);
@@ -87,7 +88,10 @@ namespace Microsoft.Office.Interop.Word
                     r.Set(r.Start, r.End + delta);
                     continue;
                 }
-                if (end > start && start <= r.Start && r.End <= end && (start < r.Start || r.End < end || r.Start == r.End))
+                // a collapsed anchor (an empty control, a floating shape) goes with the text around
+                // it, or with the paragraph it starts
+                if (r.Start == r.End ? start <= r.Start && r.Start < end && (start < r.Start || removed.Contains('\r'))
+                    : start <= r.Start && r.End <= end && (start < r.Start || r.End < end))
                     r.Removed = true;
                 r.Set(Adjust(r.Start, start, end, delta), Adjust(r.End, start, end, delta));
             }
