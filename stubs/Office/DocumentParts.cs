@@ -300,8 +300,6 @@ namespace Microsoft.Office.Interop.Word
         internal Sections(List<Section> items) => this.items = items;
         public int Count => items.Count;
         public Section this[int Index] => items[Index - 1];
-        public Section First => items[0];
-        public Section Last => items[items.Count - 1];
         public IEnumerator GetEnumerator() => items.GetEnumerator();
     }
 

@@ -227,13 +227,6 @@ namespace Microsoft.Office.Interop.Word
             Set(s, end);
         }
 
-        public void InsertAfter(string Text)
-        {
-            int s = start;
-            Edit(end, end, Text);
-            Set(s, end);
-        }
-
         public void InsertBreak(object Type = null)
         {
             var type = Type is WdBreakType t ? t : WdBreakType.wdPageBreak;
