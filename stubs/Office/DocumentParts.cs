@@ -35,8 +35,6 @@ namespace Microsoft.Office.Interop.Word
             ActiveWindow = new Window(this);
             Footnotes = new Footnotes(this);
             Bookmarks = new Bookmarks(this);
-            TablesOfContents = new TablesOfContents(this);
-            TablesOfFigures = new TablesOfFigures(this);
             app.DocumentList.Add(this);
             app.Active = this;
         }
@@ -69,8 +67,8 @@ namespace Microsoft.Office.Interop.Word
         public FootnoteOptions FootnoteOptions { get; } = new FootnoteOptions();
         public EndnoteOptions EndnoteOptions { get; } = new EndnoteOptions();
         public Indexes Indexes { get; } = new Indexes();
-        public TablesOfContents TablesOfContents { get; }
-        public TablesOfFigures TablesOfFigures { get; }
+        public TablesOfContents TablesOfContents { get; } = new TablesOfContents();
+        public TablesOfFigures TablesOfFigures { get; } = new TablesOfFigures();
         public Bibliography Bibliography { get; } = new Bibliography();
         public Range Content => new Range(MainStory, 0, MainStory.Length);
         public Range Range(object Start = null, object End = null) => new Range(MainStory, Start as int? ?? 0, End as int? ?? MainStory.Length);
@@ -588,10 +586,9 @@ namespace Microsoft.Office.Interop.Word
         public IEnumerator GetEnumerator() => Live.GetEnumerator();
     }
 
+    /// <summary>An index of the document; the stand-in makes none, so nothing is updated.</summary>
     public class Index
     {
-        internal Index(Range range) => Range = range;
-        public Range Range { get; }
         public void Update() { }
     }
 
@@ -620,9 +617,7 @@ namespace Microsoft.Office.Interop.Word
 
     public class TablesOfContents : IEnumerable
     {
-        private readonly Document doc;
         private readonly List<TableOfContents> items = new List<TableOfContents>();
-        internal TablesOfContents(Document doc) => this.doc = doc;
         public int Count => items.Count;
 
         public TableOfContents Add(Range Range)
@@ -659,7 +654,6 @@ namespace Microsoft.Office.Interop.Word
     public class TablesOfFigures : IEnumerable
     {
         private readonly List<TableOfFigures> items = new List<TableOfFigures>();
-        internal TablesOfFigures(Document doc) { }
         public int Count => items.Count;
 
         public TableOfFigures Add(Range Range, object Caption = null)
