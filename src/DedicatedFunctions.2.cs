@@ -116,9 +116,9 @@ namespace NorroRio
                 rng.Find.Replacement.ClearFormatting();
                 
                 // main algorithm of replacing
-                int replaceend = 0;
                 foreach (SearchReplaceModel model in correctionModels)
                 {
+                    int replaceend = 0;
                     // set origonal range
                     rng.SetRange(originalStart,originalEnd);
 
@@ -291,9 +291,9 @@ namespace NorroRio
                         rng.Find.Replacement.ClearFormatting();
                 
                         // main algorithm of replacing
-                        int replaceend = 0;
                         foreach (SearchReplaceModel model in correctionModels)
                         {
+                            int replaceend = 0;
                             // set origonal range
                             rng.SetRange(originalStart,originalEnd);
 

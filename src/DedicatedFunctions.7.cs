@@ -81,13 +81,15 @@ namespace NorroRio
                                     {
                                         int row;
                                         int column;
+                                        Table fieldTable;
                                         try
                                         {
                                             // This uses the first table whose text holds the field
                                             // name between pipes and also contains "[-". If no
                                             // table matches, First throws, and the field is logged
                                             // and skipped.
-                                            var getRowColumnResult = doc.Tables.OfType<Table>().First(item => item.Range.Text != null && item.Range.Text.Contains('|' + property.Name + '|') && item.Range.Text.Contains("[-")).collectRowColumn("|" + property.Name + "|", VariableFieldFunctions.returnID(property.Name), doc);
+                                            fieldTable = doc.Tables.OfType<Table>().First(item => item.Range.Text != null && item.Range.Text.Contains('|' + property.Name + '|') && item.Range.Text.Contains("[-"));
+                                            var getRowColumnResult = fieldTable.collectRowColumn("|" + property.Name + "|", VariableFieldFunctions.returnID(property.Name), doc);
                                             if (getRowColumnResult != null)
                                             {
                                                 row = getRowColumnResult.Value.Item1;
@@ -106,7 +108,7 @@ namespace NorroRio
                                             Convertor.RegisterDataInDebugLogFile(ERROR.Message + " " + ERROR.StackTrace + " " + ERROR.Source);
                                             continue;
                                         }
-                                        VariableFieldFunctions.addOrUpdateTextVariableFieldValue(doc, row, column, property.Value.GetString(), null);
+                                        VariableFieldFunctions.addOrUpdateTextVariableFieldValue(doc, row, column, property.Value.GetString(), fieldTable);
                                     }
                                 }
                             }
@@ -180,10 +182,9 @@ namespace NorroRio
 
                 foreach (var nameFielditem in nameFieldReferenceToTable)
                 {
-                    // Each entry's value is used as a key into the local config file and then
-                    // passed through setLoadValueFromLocalConfigs before being stored in the
-                    // document.
-                    string valueFromTable = DedicatedFunctions.setLoadValueFromLocalConfigs(nameFielditem.Key, ClientConfigForWord.ReadFromLocalFile(nameFielditem.Value, ""));
+                    // Each entry's value (or, when empty, the local config's value under its
+                    // name) is stored in the document.
+                    string valueFromTable = DedicatedFunctions.setLoadValueFromLocalConfigs(nameFielditem.Key, nameFielditem.Value);
 
                     setORAddStaticVariableValue(doc, nameFielditem.Key, valueFromTable, true);
                 }

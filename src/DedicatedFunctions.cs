@@ -123,20 +123,20 @@ namespace NorroRio
                 // step instead of throwing.
                 if (shape.Fill?.Visible == Microsoft.Office.Core.MsoTriState.msoTrue) // Searching through each element of shape, because many bugs could happen, this search being time consuming, is done under precaution control
                 {
-                    current_color_value = convertRGBToGrayscale(System.Drawing.Color.FromArgb(shape.Fill.ForeColor.RGB), grayScaleType);
+                    current_color_value = convertRGBToGrayscale(System.Drawing.ColorTranslator.FromOle(shape.Fill.ForeColor.RGB), grayScaleType);
                     // The alpha is 0 and R, G and B are equal, so ToArgb yields a value whose
                     // three low bytes are the same grey. That makes the byte order of Office's RGB
                     // property irrelevant on write. Example: a grey of 128 gives 0x00808080.
                     live_color = System.Drawing.Color.FromArgb(0, current_color_value, current_color_value, current_color_value);
                     shape.Fill.ForeColor.RGB = live_color.ToArgb();
-                    current_color_value = convertRGBToGrayscale(System.Drawing.Color.FromArgb(shape.Fill.BackColor.RGB), grayScaleType);
+                    current_color_value = convertRGBToGrayscale(System.Drawing.ColorTranslator.FromOle(shape.Fill.BackColor.RGB), grayScaleType);
                     live_color = System.Drawing.Color.FromArgb(0, current_color_value, current_color_value, current_color_value);
                     shape.Fill.BackColor.RGB = live_color.ToArgb();
                     // Gradient stops carry their own colours, so a gradient fill still shows
                     // colour unless each stop is greyed as well as the fore and back colours.
                     if (shape.Fill.Type == MsoFillType.msoFillGradient) foreach (GradientStop gradientStop in shape.Fill.GradientStops)
                         {
-                            current_color_value = convertRGBToGrayscale(System.Drawing.Color.FromArgb(gradientStop.Color.RGB), grayScaleType);
+                            current_color_value = convertRGBToGrayscale(System.Drawing.ColorTranslator.FromOle(gradientStop.Color.RGB), grayScaleType);
                             live_color = System.Drawing.Color.FromArgb(0, current_color_value, current_color_value, current_color_value);
                             gradientStop.Color.RGB = live_color.ToArgb();
                         }
@@ -154,10 +154,10 @@ namespace NorroRio
             {
                 if (shape.Line.Visible == Microsoft.Office.Core.MsoTriState.msoTrue)
                 {
-                    current_color_value = convertRGBToGrayscale(System.Drawing.Color.FromArgb(shape.Line.ForeColor.RGB), grayScaleType);
+                    current_color_value = convertRGBToGrayscale(System.Drawing.ColorTranslator.FromOle(shape.Line.ForeColor.RGB), grayScaleType);
                     live_color = System.Drawing.Color.FromArgb(0, current_color_value, current_color_value, current_color_value);
                     shape.Line.ForeColor.RGB = live_color.ToArgb();
-                    current_color_value = convertRGBToGrayscale(System.Drawing.Color.FromArgb(shape.Line.BackColor.RGB), grayScaleType);
+                    current_color_value = convertRGBToGrayscale(System.Drawing.ColorTranslator.FromOle(shape.Line.BackColor.RGB), grayScaleType);
                     live_color = System.Drawing.Color.FromArgb(0, current_color_value, current_color_value, current_color_value);
                     shape.Line.BackColor.RGB = live_color.ToArgb();
                 }
@@ -180,15 +180,15 @@ namespace NorroRio
             {
                 if (shape.Fill.Visible == MsoTriState.msoTrue) // Searching through each element of shape, because many bugs could happen, this search being time consuming, is done under precaution control
                 {
-                    current_color_value = convertRGBToGrayscale(System.Drawing.Color.FromArgb(shape.Fill.ForeColor.RGB), grayScaleType);
+                    current_color_value = convertRGBToGrayscale(System.Drawing.ColorTranslator.FromOle(shape.Fill.ForeColor.RGB), grayScaleType);
                     live_color = System.Drawing.Color.FromArgb(0, current_color_value, current_color_value, current_color_value);
                     shape.Fill.ForeColor.RGB = live_color.ToArgb();
-                    current_color_value = convertRGBToGrayscale(System.Drawing.Color.FromArgb(shape.Fill.BackColor.RGB), grayScaleType);
+                    current_color_value = convertRGBToGrayscale(System.Drawing.ColorTranslator.FromOle(shape.Fill.BackColor.RGB), grayScaleType);
                     live_color = System.Drawing.Color.FromArgb(0, current_color_value, current_color_value, current_color_value);
                     shape.Fill.BackColor.RGB = live_color.ToArgb();
                     if (shape.Fill.Type == MsoFillType.msoFillGradient) foreach (GradientStop gradientStop in shape.Fill.GradientStops)
                         {
-                            current_color_value = convertRGBToGrayscale(System.Drawing.Color.FromArgb(gradientStop.Color.RGB), grayScaleType);
+                            current_color_value = convertRGBToGrayscale(System.Drawing.ColorTranslator.FromOle(gradientStop.Color.RGB), grayScaleType);
                             live_color = System.Drawing.Color.FromArgb(0, current_color_value, current_color_value, current_color_value);
                             gradientStop.Color.RGB = live_color.ToArgb();
                         }
@@ -203,10 +203,10 @@ namespace NorroRio
             {
                 if (shape.Line.Visible == MsoTriState.msoTrue)
                 {
-                    current_color_value = convertRGBToGrayscale(System.Drawing.Color.FromArgb(shape.Line.ForeColor.RGB), grayScaleType);
+                    current_color_value = convertRGBToGrayscale(System.Drawing.ColorTranslator.FromOle(shape.Line.ForeColor.RGB), grayScaleType);
                     live_color = System.Drawing.Color.FromArgb(0, current_color_value, current_color_value, current_color_value);
                     shape.Line.ForeColor.RGB = live_color.ToArgb();
-                    current_color_value = convertRGBToGrayscale(System.Drawing.Color.FromArgb(shape.Line.BackColor.RGB), grayScaleType);
+                    current_color_value = convertRGBToGrayscale(System.Drawing.ColorTranslator.FromOle(shape.Line.BackColor.RGB), grayScaleType);
                     live_color = System.Drawing.Color.FromArgb(0, current_color_value, current_color_value, current_color_value);
                     shape.Line.BackColor.RGB = live_color.ToArgb();
                 }
@@ -222,13 +222,12 @@ namespace NorroRio
                 // not 1.
                 if (shape.TextFrame.HasText == -1)
                 {
-                    current_color_value = convertRGBToGrayscale(System.Drawing.Color.FromArgb(shape.TextFrame.TextRange.Font.TextColor.RGB), grayScaleType);
+                    current_color_value = convertRGBToGrayscale(System.Drawing.ColorTranslator.FromOle(shape.TextFrame.TextRange.Font.TextColor.RGB), grayScaleType);
                     live_color = System.Drawing.Color.FromArgb(0, current_color_value, current_color_value, current_color_value);
                     shape.TextFrame.TextRange.Font.TextColor.RGB = live_color.ToArgb();
                     // Pictures and shapes inside the text box go back through the dispatcher, so
-                    // nested content is greyed recursively. The InlineShapes collection passed
-                    // here matches none of the dispatcher's type checks, so it is left unchanged.
-                    convertToGrayScaleShape(shape.TextFrame.TextRange.InlineShapes);
+                    // nested content is greyed recursively.
+                    foreach (InlineShape inlineShape in shape.TextFrame.TextRange.InlineShapes) convertToGrayScaleShape(inlineShape);
                     if (shape.TextFrame.TextRange.ShapeRange != null) convertToGrayScaleShape(shape.TextFrame.TextRange.ShapeRange);
                 }
             }
@@ -251,15 +250,15 @@ namespace NorroRio
             {
                 if (shape.Fill.Visible == MsoTriState.msoTrue) // Searching through each element of shape, because many bugs could happen, this search being time consuming, is done under precaution control
                 {
-                    current_color_value = convertRGBToGrayscale(System.Drawing.Color.FromArgb(shape.Fill.ForeColor.RGB), grayScaleType);
+                    current_color_value = convertRGBToGrayscale(System.Drawing.ColorTranslator.FromOle(shape.Fill.ForeColor.RGB), grayScaleType);
                     live_color = System.Drawing.Color.FromArgb(0, current_color_value, current_color_value, current_color_value);
                     shape.Fill.ForeColor.RGB = live_color.ToArgb();
-                    current_color_value = convertRGBToGrayscale(System.Drawing.Color.FromArgb(shape.Fill.BackColor.RGB), grayScaleType);
+                    current_color_value = convertRGBToGrayscale(System.Drawing.ColorTranslator.FromOle(shape.Fill.BackColor.RGB), grayScaleType);
                     live_color = System.Drawing.Color.FromArgb(0, current_color_value, current_color_value, current_color_value);
                     shape.Fill.BackColor.RGB = live_color.ToArgb();
                     if (shape.Fill.Type == MsoFillType.msoFillGradient) foreach (GradientStop gradientStop in shape.Fill.GradientStops)
                         {
-                            current_color_value = convertRGBToGrayscale(System.Drawing.Color.FromArgb(gradientStop.Color.RGB), grayScaleType);
+                            current_color_value = convertRGBToGrayscale(System.Drawing.ColorTranslator.FromOle(gradientStop.Color.RGB), grayScaleType);
                             live_color = System.Drawing.Color.FromArgb(0, current_color_value, current_color_value, current_color_value);
                             gradientStop.Color.RGB = live_color.ToArgb();
                         }
@@ -274,10 +273,10 @@ namespace NorroRio
             {
                 if (shape.Line.Visible == MsoTriState.msoTrue)
                 {
-                    current_color_value = convertRGBToGrayscale(System.Drawing.Color.FromArgb(shape.Line.ForeColor.RGB), grayScaleType);
+                    current_color_value = convertRGBToGrayscale(System.Drawing.ColorTranslator.FromOle(shape.Line.ForeColor.RGB), grayScaleType);
                     live_color = System.Drawing.Color.FromArgb(0, current_color_value, current_color_value, current_color_value);
                     shape.Line.ForeColor.RGB = live_color.ToArgb();
-                    current_color_value = convertRGBToGrayscale(System.Drawing.Color.FromArgb(shape.Line.BackColor.RGB), grayScaleType);
+                    current_color_value = convertRGBToGrayscale(System.Drawing.ColorTranslator.FromOle(shape.Line.BackColor.RGB), grayScaleType);
                     live_color = System.Drawing.Color.FromArgb(0, current_color_value, current_color_value, current_color_value);
                     shape.Line.BackColor.RGB = live_color.ToArgb();
                 }
@@ -291,10 +290,10 @@ namespace NorroRio
             {
                 if (shape.TextFrame.HasText == -1)
                 {
-                    current_color_value = convertRGBToGrayscale(System.Drawing.Color.FromArgb(shape.TextFrame.TextRange.Font.TextColor.RGB), grayScaleType);
+                    current_color_value = convertRGBToGrayscale(System.Drawing.ColorTranslator.FromOle(shape.TextFrame.TextRange.Font.TextColor.RGB), grayScaleType);
                     live_color = System.Drawing.Color.FromArgb(0, current_color_value, current_color_value, current_color_value);
                     shape.TextFrame.TextRange.Font.TextColor.RGB = live_color.ToArgb();
-                    convertToGrayScaleShape(shape.TextFrame.TextRange.InlineShapes);
+                    foreach (InlineShape inlineShape in shape.TextFrame.TextRange.InlineShapes) convertToGrayScaleShape(inlineShape);
                     if (shape.TextFrame.TextRange.ShapeRange != null) convertToGrayScaleShape(shape.TextFrame.TextRange.ShapeRange);
                 }
             }
@@ -316,15 +315,15 @@ namespace NorroRio
             {
                 if (iShape.Fill.Visible == Microsoft.Office.Core.MsoTriState.msoTrue) // Searching through each element of shape, because many bugs could happen, this search being time consuming, is done under precaution control
                 {
-                    current_color_value = convertRGBToGrayscale(System.Drawing.Color.FromArgb(iShape.Fill.ForeColor.RGB), grayScaleType);
+                    current_color_value = convertRGBToGrayscale(System.Drawing.ColorTranslator.FromOle(iShape.Fill.ForeColor.RGB), grayScaleType);
                     live_color = System.Drawing.Color.FromArgb(0, current_color_value, current_color_value, current_color_value);
                     iShape.Fill.ForeColor.RGB = live_color.ToArgb();
-                    current_color_value = convertRGBToGrayscale(System.Drawing.Color.FromArgb(iShape.Fill.BackColor.RGB), grayScaleType);
+                    current_color_value = convertRGBToGrayscale(System.Drawing.ColorTranslator.FromOle(iShape.Fill.BackColor.RGB), grayScaleType);
                     live_color = System.Drawing.Color.FromArgb(0, current_color_value, current_color_value, current_color_value);
                     iShape.Fill.BackColor.RGB = live_color.ToArgb();
                     if (iShape.Fill.Type == Microsoft.Office.Core.MsoFillType.msoFillGradient) foreach (Microsoft.Office.Core.GradientStop gradientStop in iShape.Fill.GradientStops)
                         {
-                            current_color_value = convertRGBToGrayscale(System.Drawing.Color.FromArgb(gradientStop.Color.RGB), grayScaleType);
+                            current_color_value = convertRGBToGrayscale(System.Drawing.ColorTranslator.FromOle(gradientStop.Color.RGB), grayScaleType);
                             live_color = System.Drawing.Color.FromArgb(0, current_color_value, current_color_value, current_color_value);
                             gradientStop.Color.RGB = live_color.ToArgb();
                         }
@@ -339,10 +338,10 @@ namespace NorroRio
             {
                 if (iShape.Line.Visible == Microsoft.Office.Core.MsoTriState.msoTrue)
                 {
-                    current_color_value = convertRGBToGrayscale(System.Drawing.Color.FromArgb(iShape.Line.ForeColor.RGB), grayScaleType);
+                    current_color_value = convertRGBToGrayscale(System.Drawing.ColorTranslator.FromOle(iShape.Line.ForeColor.RGB), grayScaleType);
                     live_color = System.Drawing.Color.FromArgb(0, current_color_value, current_color_value, current_color_value);
                     iShape.Line.ForeColor.RGB = live_color.ToArgb();
-                    current_color_value = convertRGBToGrayscale(System.Drawing.Color.FromArgb(iShape.Line.BackColor.RGB), grayScaleType);
+                    current_color_value = convertRGBToGrayscale(System.Drawing.ColorTranslator.FromOle(iShape.Line.BackColor.RGB), grayScaleType);
                     live_color = System.Drawing.Color.FromArgb(0, current_color_value, current_color_value, current_color_value);
                     iShape.Line.BackColor.RGB = live_color.ToArgb();
                 }

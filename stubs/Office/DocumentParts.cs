@@ -81,9 +81,15 @@ namespace Microsoft.Office.Interop.Word
         public Tables Tables => new Tables(this, TableList.ToList());
         public Shapes Shapes => new Shapes(this);
         /// <summary>The caption paragraphs of a caption label, as a cross reference lists them.</summary>
-        public object GetCrossReferenceItems(object ReferenceType) => FieldList
-            .Where(f => f.Label == (string)ReferenceType && f.Result.Story == MainStory)
-            .Select(f => f.Result.Paragraphs[1].Range.Text.TrimEnd('\r')).ToArray();
+        /// <summary>A one-based array of the captions' paragraph texts, as Word hands it back.</summary>
+        public object GetCrossReferenceItems(object ReferenceType)
+        {
+            var items = FieldList.Where(f => f.Label == (string)ReferenceType && f.Result.Story == MainStory)
+                .Select(f => f.Result.Paragraphs[1].Range.Text.TrimEnd('\r')).ToArray();
+            var array = Array.CreateInstance(typeof(string), new[] { items.Length }, new[] { 1 });
+            Array.Copy(items, 0, array, 1, items.Length);
+            return array;
+        }
         public void PrintPreview() => InPrintPreview = true;
         public void ClosePrintPreview() => InPrintPreview = false;
         public object get_AttachedTemplate() => attached ?? new Template(global::System.IO.Path.Combine(Application.Path, "Normal.dotm"));

@@ -14,6 +14,7 @@ namespace NorroRio.Tests
     {
         private const string OneLine = "بیشتر از یک سطر را باید انتخاب کنید";
         private const int Green = 74 << 8, Grey = 53 * 0x010101; // luminosity of (0,74,0) is 53
+        private const int Red = 0xFF; // Office keeps red in the low byte (0x00BBGGRR): luminosity 53 too
 
         /// <summary>Lays out lines a,b,c,d (selected between "x" and "y") with the poem type given.</summary>
         private Document Poem(int type, Action<Document> layout, string lines = "a\rb\rc\rd\r")
@@ -149,8 +150,11 @@ namespace NorroRio.Tests
             var doc = NewDocument("x");
             var picture = doc.Content.InlineShapes.AddPicture(Picture(), Range: doc.Range(0, 0));
             var box = doc.Shapes.AddShape(1, 0, 0, 50, 50);
-            box.TextFrame.TextRange.Text = "t";
-            box.TextFrame.TextRange.Font.TextColor.RGB = Green;
+            var boxText = box.TextFrame.TextRange;
+            boxText.Text = "t";
+            boxText.Font.TextColor.RGB = Red;
+            boxText.Collapse(WdCollapseDirection.wdCollapseEnd);
+            var boxed = boxText.InlineShapes.AddPicture(Picture());
             box.Fill.Type = MsoFillType.msoFillGradient;
             box.Fill.GradientStops.Insert(Green, 0.5f);
             var canvas = doc.Shapes.AddCanvas(0, 0, 100, 100);
@@ -163,7 +167,7 @@ namespace NorroRio.Tests
             DedicatedFunctions.convertToGrayScaleShape(picture);
             foreach (Shape s in doc.Shapes) DedicatedFunctions.convertToGrayScaleShape(s);
 
-            Assert.Equal(MsoPictureColorType.msoPictureGrayscale, picture.PictureFormat.ColorType);
+            Assert.All(new[] { picture, boxed }, p => Assert.Equal(MsoPictureColorType.msoPictureGrayscale, p.PictureFormat.ColorType));
             Assert.Equal(5, chart.Chart.ChartColor);
             Assert.All(painted, s => Assert.Equal(new[] { Grey, Grey }, new[] { s.Fill.ForeColor.RGB, s.Line.ForeColor.RGB }));
             Assert.Equal(Grey, box.TextFrame.TextRange.Font.TextColor.RGB);

@@ -206,13 +206,15 @@ namespace NorroRio.Tests
                 {
                     Settings.Default.WorkSpaceDirectory = folder + Path.DirectorySeparatorChar;
                     File.WriteAllText(Path.Combine(portal.Data, "config.json"), "{\"_variable_field_Author_Fa\":\"نویسنده سرور\",\"unknown\":\"x\"}");
-                    File.WriteAllText(Path.Combine(portal.Data, "records.json"), "{\"14\":\"عنوان سرور\",\"document_age\":\"۳ روز\"}");
+                    File.WriteAllText(Path.Combine(portal.Data, "records.json"), "{\"14\":\"عنوان سرور\",\"15\":\"Server title\",\"document_age\":\"۳ روز\"}");
                     var doc = OpenFile("update.docx");
-                    doc.Content.Text = "نویسنده\rسن\rجدول\r";
+                    doc.Content.Text = "نویسنده\rسن\rجدول\rTable\r";
                     var author = doc.ContentControls.Add(WdContentControlType.wdContentControlText, doc.Range(0, 7));
                     author.Tag = ContentControlNames._field_Author_Fa.ToString();
                     var age = doc.ContentControls.Add(WdContentControlType.wdContentControlText, doc.Range(8, 10));
                     age.Tag = ContentControlNames.documentAge.ToString();
+                    var english = doc.Tables.Add(doc.Range(16, 21), 1, 1);
+                    english.Cell(1, 1).Range.Text = "|_variable_field_Title_En|[-15]old";
                     var table = doc.Tables.Add(doc.Range(11, 15), 1, 1);
                     table.Cell(1, 1).Range.Text = "|_variable_field_Title_Fa|[-14]قدیمی";
 
@@ -223,6 +225,8 @@ namespace NorroRio.Tests
                     Assert.False(isStaticVariableExist(doc, "unknown"));
                     Assert.Equal("نویسنده سرور", author.Range.Text);
                     Assert.Equal("|_variable_field_Title_Fa|[-14]عنوان سرور", table.Cell(1, 1).Range.Text);
+                    Assert.Equal("|_variable_field_Title_En|[-15]Server title", english.Cell(1, 1).Range.Text);
+                    Assert.Equal("0", getStaticVariableValue(doc, "themeColorIndex"));
                     Assert.Equal("۳ روز", age.Range.Text);
                     string sentence = File.ReadAllText(Directory.GetFiles(Path.Combine(portal.Data, "sentences")).Single());
                     Assert.Contains("\"VBA_replaceContentControlsWithVariableFields\": \"1\"", sentence);

@@ -35,6 +35,15 @@ namespace NorroRio.Tests
                 Assert.Equal("2 مورد اصلاح شد", form.MessageText);
             }
             Assert.Equal(2, models.Count);
+
+            // each rule starts afresh: one whose first match ends where the last rule's did goes on
+            var again = NewDocument("ab Cb");
+            using (var form = new LoadingForm())
+            {
+                DedicatedFunctions.StringCorrection(form, again.Content, new List<SearchReplaceModel> { Model("a", "A"), Model("[AC]", "D", "1") });
+                Assert.Equal("Db Db\r", again.Content.Text);
+                Assert.Equal("3 مورد اصلاح شد", form.MessageText);
+            }
         }
 
         [Fact]

@@ -38,7 +38,7 @@ namespace NorroRio.TaskPanes.CrossReference
             listBoxReferences.Items.Clear();
             bool accessGranted = DedicatedFunctions.hasAccess(doc) == DedicatedFunctions.AccessType.AccessGranted;
             foreach (string label in DedicatedFunctions.getCaptionLabels(doc, accessGranted))
-                listBoxReferences.Items.AddRange((string[])doc.GetCrossReferenceItems(label));
+                foreach (object item in (System.Array)doc.GetCrossReferenceItems(label)) listBoxReferences.Items.Add(item);
         }
     }
 }
