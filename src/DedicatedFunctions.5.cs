@@ -1006,7 +1006,6 @@ namespace NorroRio
         internal static void changeIndentTOCStyles(Microsoft.Office.Interop.Word.Document doc, int withIndent)
         {
             WdBuiltinStyle[] tocStyles = { StyleNames.styleTOC1, StyleNames.styleTOC2, StyleNames.styleTOC3, StyleNames.styleTOC4, StyleNames.styleTOC5, StyleNames.styleTOC6, StyleNames.styleTOC7, StyleNames.styleTOC8, StyleNames.styleTOC9 };
-            if (withIndent != 0 && withIndent != 1) return;
             for (int level = 0; level < tocStyles.Length; level++)
                 doc.Styles[tocStyles[level]].ParagraphFormat.RightIndent = withIndent == 1 ? Globals.ThisAddIn.Application.CentimetersToPoints(0.5f * level) : 0;
         }

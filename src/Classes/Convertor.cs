@@ -5,8 +5,6 @@ namespace NorroRio.Classes
 {
     internal static class Convertor
     {
-        private static readonly object logLock = new object();
-
         internal static string LogFilePath => Path.Combine(Path.GetTempPath(), "NorroRio", "debug.log");
 
         /// <summary>
@@ -17,11 +15,8 @@ namespace NorroRio.Classes
         {
             try
             {
-                lock (logLock)
-                {
-                    Directory.CreateDirectory(Path.GetDirectoryName(LogFilePath));
-                    File.AppendAllText(LogFilePath, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + " " + text + Environment.NewLine);
-                }
+                Directory.CreateDirectory(Path.GetDirectoryName(LogFilePath));
+                File.AppendAllText(LogFilePath, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + " " + text + Environment.NewLine);
             }
             catch (IOException) { }
             catch (UnauthorizedAccessException) { }

@@ -22,8 +22,6 @@ namespace NorroRio.Classes
                 using (var client = new HttpClient())
                 {
                     client.BaseAddress = new Uri("http://portal.example/api/");
-                    client.Timeout = TimeSpan.FromSeconds(10);
-                    client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
                     if (!string.IsNullOrEmpty(token))
                     {
                         client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", token);

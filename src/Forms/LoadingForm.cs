@@ -14,11 +14,6 @@ namespace NorroRio.Forms
         private readonly System.Windows.Forms.Timer timerClose;
 
         /// <summary>
-        /// The number of corrections the last closeForm was given.
-        /// </summary>
-        public int Count { get; private set; }
-
-        /// <summary>
         /// The text the form shows.
         /// </summary>
         public string MessageText => labelMessage.Text;
@@ -66,7 +61,6 @@ namespace NorroRio.Forms
                 Invoke(new Action(() => closeForm(count, showResult)));
                 return;
             }
-            Count = count;
             if (showResult)
             {
                 labelMessage.Text = count + " مورد اصلاح شد";

@@ -33,7 +33,6 @@ namespace Microsoft.Office.Core
     public class GradientStops : IEnumerable
     {
         internal readonly List<GradientStop> Items = new List<GradientStop>();
-        public int Count => Items.Count;
         public void Insert(int rgb, float position)
         {
             var stop = new GradientStop();

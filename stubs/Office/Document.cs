@@ -176,16 +176,13 @@ namespace Microsoft.Office.Interop.Word
 
     public class Variable
     {
-        private readonly Variables owner;
-        internal Variable(Variables owner, string name, string value)
+        internal Variable(string name, string value)
         {
-            this.owner = owner;
             Name = name;
             Value = value;
         }
         public string Name { get; }
         public string Value { get; set; }
-        public void Delete() => owner.Items.Remove(this);
     }
 
     public class Variables : IEnumerable
@@ -196,7 +193,7 @@ namespace Microsoft.Office.Interop.Word
         public Variable Add(string Name, object Value = null)
         {
             if (Items.Any(v => v.Name == Name)) throw Errors.Com("This variable already exists.", -2146822399);
-            var variable = new Variable(this, Name, Value?.ToString() ?? "");
+            var variable = new Variable(Name, Value?.ToString() ?? "");
             Items.Add(variable);
             return variable;
         }
@@ -227,15 +224,12 @@ namespace Microsoft.Office.Interop.Word
         private static string BuiltinName(string enumName) =>
             Regex.Replace(enumName.Substring("wdStyle".Length), "(?<=[a-z])(?=[A-Z0-9])|(?<=[A-Z])(?=[0-9])", " ");
 
-        public int Count => items.Count;
-
         public Style this[object Index]
         {
             get
             {
                 if (Index is Style style) return style;
-                string name = Index is WdBuiltinStyle builtin ? BuiltinName(builtin.ToString())
-                    : Index is int number ? BuiltinName(((WdBuiltinStyle)number).ToString()) : Index as string;
+                string name = Index is WdBuiltinStyle builtin ? BuiltinName(builtin.ToString()) : Index as string;
                 return items.FirstOrDefault(s => string.Equals(s.NameLocal, name, StringComparison.OrdinalIgnoreCase))
                     ?? throw Errors.Com("The requested member of the collection does not exist.", -2146822347);
             }

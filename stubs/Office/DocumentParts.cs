@@ -53,7 +53,6 @@ namespace Microsoft.Office.Interop.Word
         public Application Application { get; }
         public Window ActiveWindow { get; }
         public string FullName { get; }
-        public string Name => global::System.IO.Path.GetFileName(FullName);
         public string Path => global::System.IO.Path.GetDirectoryName(FullName) ?? "";
         public bool ReadOnly { get; }
         public bool Saved { get; set; }
@@ -225,7 +224,6 @@ namespace Microsoft.Office.Interop.Word
     public class CaptionLabels : IEnumerable
     {
         private readonly List<CaptionLabel> items = new[] { "Figure", "Table", "Equation" }.Select(n => new CaptionLabel(n)).ToList();
-        public int Count => items.Count;
         public CaptionLabel Add(string Name)
         {
             var label = new CaptionLabel(Name);
@@ -332,8 +330,6 @@ namespace Microsoft.Office.Interop.Word
             }
         }
 
-        public WdHeaderFooterIndex Index => index;
-
         /// <summary>Unlinking copies the text of the linked header or footer, as Word does.</summary>
         public bool LinkToPrevious
         {
@@ -363,7 +359,6 @@ namespace Microsoft.Office.Interop.Word
                 .Select(i => new HeaderFooter(this, i, new Story(owner.Document, type))).ToArray();
         }
 
-        public int Count => items.Length;
         public HeaderFooter this[WdHeaderFooterIndex Index] => items[(int)Index - 1];
         public IEnumerator GetEnumerator() => items.GetEnumerator();
     }
@@ -501,7 +496,6 @@ namespace Microsoft.Office.Interop.Word
         private readonly List<Field> items;
         internal Fields(List<Field> items) => this.items = items;
         public int Count => items.Count;
-        public Field this[int Index] => items[Index - 1];
 
         /// <summary>A field whose result is the range given; the text after a sequence field's type is its label.</summary>
         public Field Add(Range Range, object Type = null, object Text = null, object PreserveFormatting = null)
@@ -601,7 +595,6 @@ namespace Microsoft.Office.Interop.Word
     public class Indexes : IEnumerable
     {
         internal readonly List<Index> Items = new List<Index>();
-        public int Count => Items.Count;
         public IEnumerator GetEnumerator() => Items.GetEnumerator();
     }
 
@@ -624,7 +617,6 @@ namespace Microsoft.Office.Interop.Word
     public class TablesOfContents : IEnumerable
     {
         private readonly List<TableOfContents> items = new List<TableOfContents>();
-        public int Count => items.Count;
 
         public TableOfContents Add(Range Range)
         {
@@ -660,7 +652,6 @@ namespace Microsoft.Office.Interop.Word
     public class TablesOfFigures : IEnumerable
     {
         private readonly List<TableOfFigures> items = new List<TableOfFigures>();
-        public int Count => items.Count;
 
         public TableOfFigures Add(Range Range, object Caption = null)
         {
@@ -692,7 +683,6 @@ namespace Microsoft.Office.Interop.Word
     public class Sources : IEnumerable
     {
         private readonly List<Source> items = new List<Source>();
-        public int Count => items.Count;
         public void Add(string Data) => items.Add(new Source(Data));
         public IEnumerator GetEnumerator() => items.GetEnumerator();
     }

@@ -3,9 +3,9 @@
 namespace Microsoft.Office.Core
 {
     public enum MsoTriState { msoFalse = 0, msoTrue = -1 }
-    public enum MsoPictureColorType { msoPictureAutomatic = 1, msoPictureGrayscale = 2, msoPictureBlackAndWhite = 3 }
+    public enum MsoPictureColorType { msoPictureAutomatic = 1, msoPictureGrayscale = 2 }
     public enum MsoFillType { msoFillSolid = 1, msoFillGradient = 3 }
-    public enum MsoAlignCmd { msoAlignLefts = 0, msoAlignCenters = 1, msoAlignMiddles = 4 }
+    public enum MsoAlignCmd { msoAlignCenters = 1, msoAlignMiddles = 4 }
     public enum MsoTextOrientation { msoTextOrientationHorizontal = 1 }
     public enum MsoShapeType
     {
@@ -17,13 +17,13 @@ namespace Microsoft.Office.Core
 
 namespace Microsoft.Office.Interop.Word
 {
-    public enum WdAlertLevel { wdAlertsNone = 0, wdAlertsMessageBox = -2, wdAlertsAll = -1 }
-    public enum WdAraSpeller { wdNone = 0, wdInitialAlef = 1, wdFinalYaa = 2, wdBoth = 3 }
-    public enum WdArabicNumeral { wdNumeralArabic = 0, wdNumeralHindi = 1, wdNumeralContext = 2, wdNumeralSystem = 3 }
+    public enum WdAlertLevel { wdAlertsAll = -1 }
+    public enum WdAraSpeller { wdNone = 0, wdBoth = 3 }
+    public enum WdArabicNumeral { wdNumeralArabic = 0, wdNumeralContext = 2 }
     public enum WdDocumentViewDirection { wdDocumentViewLtr = 1, wdDocumentViewRtl = 0 }
-    public enum WdMeasurementUnits { wdInches = 0, wdCentimeters = 1, wdMillimeters = 2, wdPoints = 3, wdPicas = 4 }
+    public enum WdMeasurementUnits { wdInches = 0, wdCentimeters = 1, wdMillimeters = 2 }
     public enum WdAutoFitBehavior { wdAutoFitFixed = 0, wdAutoFitContent = 1, wdAutoFitWindow = 2 }
-    public enum WdBorderType { wdBorderTop = -1, wdBorderLeft = -2, wdBorderBottom = -3, wdBorderRight = -4 }
+    public enum WdBorderType { wdBorderTop = -1, wdBorderBottom = -3 }
     public enum WdBreakType
     {
         wdSectionBreakNextPage = 2, wdSectionBreakContinuous = 3, wdSectionBreakEvenPage = 4,
@@ -44,15 +44,15 @@ namespace Microsoft.Office.Interop.Word
     public enum WdCollapseDirection { wdCollapseEnd = 0, wdCollapseStart = 1 }
     public enum WdColor { wdColorAutomatic = -16777216, wdColorBlack = 0, wdColorDarkRed = 128 }
     public enum WdColorIndex { wdAuto = 0, wdBlack = 1 }
-    public enum WdContentControlAppearance { wdContentControlBoundingBox = 0, wdContentControlTags = 1, wdContentControlHidden = 2 }
+    public enum WdContentControlAppearance { wdContentControlBoundingBox = 0, wdContentControlHidden = 2 }
     public enum WdContentControlType { wdContentControlRichText = 0, wdContentControlText = 1, wdContentControlPicture = 2 }
-    public enum WdDefaultTableBehavior { wdWord8TableBehavior = 0, wdWord9TableBehavior = 1 }
+    public enum WdDefaultTableBehavior { wdWord8TableBehavior = 0 }
     public enum WdEndnoteLocation { wdEndOfSection = 0, wdEndOfDocument = 1 }
     public enum WdFieldType { wdFieldEmpty = -1, wdFieldRef = 3, wdFieldSequence = 12, wdFieldBibliography = 97 }
-    public enum WdFindWrap { wdFindStop = 0, wdFindContinue = 1, wdFindAsk = 2 }
+    public enum WdFindWrap { wdFindStop = 0, wdFindAsk = 2 }
     public enum WdFlowDirection { wdFlowLtr = 0, wdFlowRtl = 1 }
-    public enum WdFootnoteLocation { wdBottomOfPage = 0, wdBeneathText = 1 }
-    public enum WdGoToDirection { wdGoToFirst = 1, wdGoToLast = -1, wdGoToNext = 2, wdGoToPrevious = 3 }
+    public enum WdFootnoteLocation { wdBottomOfPage = 0 }
+    public enum WdGoToDirection { wdGoToFirst = 1 }
     public enum WdGoToItem { wdGoToSection = 0, wdGoToPage = 1 }
     public enum WdHeaderFooterIndex { wdHeaderFooterPrimary = 1, wdHeaderFooterFirstPage = 2, wdHeaderFooterEvenPages = 3 }
     public enum WdInlineShapeType
@@ -61,38 +61,38 @@ namespace Microsoft.Office.Interop.Word
         wdInlineShapeLinkedPicture = 4, wdInlineShapeOLEControlObject = 5, wdInlineShapeHorizontalLine = 6,
         wdInlineShapePictureHorizontalLine = 7, wdInlineShapeLinkedPictureHorizontalLine = 8,
         wdInlineShapePictureBullet = 9, wdInlineShapeOWSAnchor = 11, wdInlineShapeChart = 12,
-        wdInlineShapeSmartArt = 15, wdInlineShapeLockedCanvas = 14
+        wdInlineShapeSmartArt = 15
     }
-    public enum WdLineSpacing { wdLineSpaceSingle = 0, wdLineSpace1pt5 = 1, wdLineSpaceDouble = 2 }
+    public enum WdLineSpacing { wdLineSpaceSingle = 0, wdLineSpace1pt5 = 1 }
     public enum WdLineStyle { wdLineStyleNone = 0, wdLineStyleSingle = 1, wdLineStyleThinThickLargeGap = 16 }
-    public enum WdMovementType { wdMove = 0, wdExtend = 1 }
+    public enum WdMovementType { wdExtend = 1 }
     public enum WdNoteNumberStyle { wdNoteNumberStyleArabic = 0 }
-    public enum WdNumberingRule { wdRestartContinuous = 0, wdRestartSection = 1, wdRestartPage = 2 }
+    public enum WdNumberingRule { wdRestartPage = 2 }
     public enum WdOMathFunctionType { wdOMathFunctionFrac = 7 }
     public enum WdParagraphAlignment
     {
         wdAlignParagraphLeft = 0, wdAlignParagraphCenter = 1, wdAlignParagraphRight = 2,
         wdAlignParagraphJustify = 3, wdAlignParagraphJustifyLow = 9
     }
-    public enum WdPreferredWidthType { wdPreferredWidthAuto = 1, wdPreferredWidthPercent = 2, wdPreferredWidthPoints = 3 }
+    public enum WdPreferredWidthType { wdPreferredWidthAuto = 1, wdPreferredWidthPoints = 3 }
     public enum WdReadingOrder { wdReadingOrderRtl = 0, wdReadingOrderLtr = 1 }
-    public enum WdRelativeVerticalPosition { wdRelativeVerticalPositionMargin = 0, wdRelativeVerticalPositionPage = 1, wdRelativeVerticalPositionParagraph = 2 }
+    public enum WdRelativeVerticalPosition { wdRelativeVerticalPositionPage = 1, wdRelativeVerticalPositionParagraph = 2 }
     public enum WdReplace { wdReplaceNone = 0, wdReplaceOne = 1, wdReplaceAll = 2 }
-    public enum WdRowAlignment { wdAlignRowLeft = 0, wdAlignRowCenter = 1, wdAlignRowRight = 2 }
-    public enum WdSaveOptions { wdDoNotSaveChanges = 0, wdSaveChanges = -1, wdPromptToSaveChanges = -2 }
+    public enum WdRowAlignment { wdAlignRowCenter = 1 }
+    public enum WdSaveOptions { wdDoNotSaveChanges = 0, wdSaveChanges = -1 }
     public enum WdSectionDirection { wdSectionDirectionRtl = 0, wdSectionDirectionLtr = 1 }
-    public enum WdSpecialPane { wdPaneNone = 0, wdPanePrimaryHeader = 1 }
+    public enum WdSpecialPane { wdPaneNone = 0 }
     public enum WdStoryType
     {
         wdMainTextStory = 1, wdFootnotesStory = 2, wdEndnotesStory = 3, wdTextFrameStory = 5,
         wdPrimaryHeaderStory = 7, wdPrimaryFooterStory = 9, wdFootnoteSeparatorStory = 18
     }
     public enum WdTableDirection { wdTableDirectionRtl = 0, wdTableDirectionLtr = 1 }
-    public enum WdTableFieldSeparator { wdSeparateByParagraphs = 0, wdSeparateByTabs = 1 }
-    public enum WdUnits { wdCharacter = 1, wdWord = 2, wdLine = 5, wdParagraph = 4, wdStory = 6 }
-    public enum WdVerticalAlignment { wdAlignVerticalTop = 0, wdAlignVerticalCenter = 1, wdAlignVerticalBottom = 3 }
-    public enum WdViewType { wdNormalView = 1, wdPrintView = 3, wdWebView = 6 }
+    public enum WdTableFieldSeparator { wdSeparateByParagraphs = 0 }
+    public enum WdUnits { wdCharacter = 1, wdLine = 5, wdParagraph = 4, wdStory = 6 }
+    public enum WdVerticalAlignment { wdAlignVerticalTop = 0, wdAlignVerticalCenter = 1 }
+    public enum WdViewType { wdPrintView = 3 }
     public enum WdWordDialog { wdDialogInsertCrossReference = 367 }
-    public enum WdWrapSideType { wdWrapBoth = 0, wdWrapLeft = 1, wdWrapRight = 2 }
-    public enum WdWrapType { wdWrapSquare = 0, wdWrapTight = 1, wdWrapThrough = 2, wdWrapTopBottom = 4, wdWrapBehind = 5, wdWrapInline = 7 }
+    public enum WdWrapSideType { wdWrapBoth = 0 }
+    public enum WdWrapType { wdWrapSquare = 0, wdWrapTopBottom = 4, wdWrapBehind = 5, wdWrapInline = 7 }
 }

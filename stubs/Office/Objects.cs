@@ -259,8 +259,6 @@ namespace Microsoft.Office.Interop.Word
         private readonly Range where;
         internal InlineShapes(Range where) => this.where = where;
         private List<InlineShape> Items => where.Document.InlineShapes_.Where(s => !s.Anchor.Removed && where.Holds(s.Anchor)).ToList();
-        public int Count => Items.Count;
-        public InlineShape this[int Index] => Items[Index - 1];
 
         /// <summary>Puts the picture of the file in the text ("\x01"), sized from the image at 96 dpi.</summary>
         public InlineShape AddPicture(string FileName, object LinkToFile = null, object SaveWithDocument = null, object Range = null)
@@ -321,7 +319,6 @@ namespace Microsoft.Office.Interop.Word
             this.canvas = canvas;
             items = canvas.Items;
         }
-        public int Count => items.Count;
 
         /// <summary>A shape drawn on the canvas, anchored with it.</summary>
         public Shape AddShape(int Type, float Left, float Top, float Width, float Height)
@@ -339,7 +336,6 @@ namespace Microsoft.Office.Interop.Word
     {
         private readonly List<Shape> items;
         internal GroupShapes(List<Shape> items) => this.items = items;
-        public int Count => items.Count;
         public IEnumerator GetEnumerator() => items.GetEnumerator();
     }
 
@@ -377,7 +373,6 @@ namespace Microsoft.Office.Interop.Word
     {
         private readonly List<Shape> items;
         internal ShapeRange(List<Shape> items) => this.items = items;
-        public int Count => items.Count;
         private Shape First => items.Count > 0 ? items[0] : throw new ArgumentException("The shape range is empty.");
         public FillFormat Fill => First.Fill;
         public LineFormat Line => First.Line;
@@ -453,7 +448,6 @@ namespace Microsoft.Office.Interop.Word
         private readonly Range where;
         internal OMaths(Range where) => this.where = where;
         private List<OMath> Items => where.Document.OMaths_.Where(m => !m.Range.Removed && where.Holds(m.Range)).ToList();
-        public int Count => Items.Count;
 
         public Range Add(Range Range)
         {

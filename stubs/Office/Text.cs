@@ -286,8 +286,6 @@ namespace Microsoft.Office.Interop.Word
 
         public OMaths OMaths => new OMaths(this);
 
-        public Fields Fields => new Fields(Document.FieldList.Where(f => Holds(f.Result)).ToList());
-
         public void ConvertToNormalText()
         {
             foreach (OMath math in OMaths) math.ConvertToNormalText();
@@ -457,7 +455,7 @@ namespace Microsoft.Office.Interop.Word
             return true;
         }
 
-        private static string Special(string text) => (text ?? "").Replace("^p", "\r").Replace("^l", "\v").Replace("^t", "\t").Replace("^^", "^");
+        private static string Special(string text) => (text ?? "").Replace("^p", "\r").Replace("^l", "\v");
 
         private static string ReplacementText(Match match, string replacement, bool wildcards)
         {
@@ -467,11 +465,6 @@ namespace Microsoft.Office.Interop.Word
                 char ch = replacement[i];
                 if (wildcards && ch == '\\' && i + 1 < replacement.Length && char.IsDigit(replacement[i + 1]))
                     sb.Append(match.Groups[replacement[++i] - '0'].Value);
-                else if (ch == '^' && i + 1 < replacement.Length && replacement[i + 1] == '&')
-                {
-                    sb.Append(match.Value);
-                    i++;
-                }
                 else sb.Append(ch);
             }
             return Special(sb.ToString());
@@ -492,9 +485,6 @@ namespace Microsoft.Office.Interop.Word
                         break;
                     case '?': sb.Append('.'); break;
                     case '*': sb.Append("[^\\r]*?"); break;
-                    case '@': sb.Append('+'); break;
-                    case '<': sb.Append(@"\b(?=\w)"); break;
-                    case '>': sb.Append(@"\b(?<=\w)"); break;
                     case '(': case ')': sb.Append(ch); break;
                     case '{':
                         int close = pattern.IndexOf('}', i);
@@ -503,8 +493,7 @@ namespace Microsoft.Office.Interop.Word
                         break;
                     case '[':
                         int end = pattern.IndexOf(']', i + 1);
-                        string set = pattern.Substring(i + 1, end - i - 1);
-                        sb.Append('[').Append(set.StartsWith("!") ? "^" + set.Substring(1) : set).Append(']');
+                        sb.Append(pattern, i, end - i + 1);
                         i = end;
                         break;
                     default: sb.Append(Regex.Escape(ch.ToString())); break;

@@ -86,8 +86,8 @@ namespace Portal
             if (request.HttpMethod == "GET" && path.StartsWith("/api/get-document/"))
             {
                 string id = Uri.UnescapeDataString(path.Substring("/api/get-document/".Length));
-                string config = isSafeName(id) ? Path.Combine(data, "documents", id, "config.json") : null;
-                if (config == null || !File.Exists(config))
+                string config = Path.Combine(data, "documents", id, "config.json");
+                if (!File.Exists(config))
                 {
                     return (404, failure("unknown document " + id));
                 }
@@ -141,7 +141,7 @@ namespace Portal
         {
             Match match = Regex.Match(query, @"^id=(?<id>[^&]*)&config=(?<config>.*)$", RegexOptions.Singleline);
             string id = match.Success ? Uri.UnescapeDataString(match.Groups["id"].Value) : "";
-            if (!isSafeName(id))
+            if (id == "")
             {
                 return (400, failure("save needs id=ID&config=JSON"));
             }
@@ -182,7 +182,7 @@ namespace Portal
             };
             if (form.TryGetValue("file", out var file))
             {
-                string name = stamp + "-" + fileNameOr(file.fileName, "file");
+                string name = stamp + "-" + (file.fileName ?? "file");
                 File.WriteAllBytes(name, file.bytes);
                 saved["file"] = Path.GetFileName(name);
             }
@@ -288,20 +288,6 @@ namespace Portal
             a = a.TrimStart('0');
             b = b.TrimStart('0');
             return a.Length != b.Length ? a.Length.CompareTo(b.Length) : string.CompareOrdinal(a, b);
-        }
-
-        /// <summary>
-        /// A name that stays one file or folder inside the data folder
-        /// </summary>
-        private static bool isSafeName(string name)
-        {
-            return name.Length > 0 && name.IndexOfAny(Path.GetInvalidFileNameChars()) < 0 && name.Trim('.').Length > 0 && !name.Contains("\\");
-        }
-
-        private static string fileNameOr(string fileName, string otherwise)
-        {
-            string name = Path.GetFileName(fileName ?? "");
-            return isSafeName(name) ? name : otherwise;
         }
 
         private static string newStamp()

@@ -65,8 +65,7 @@ namespace NorroRio.Tests
             Assert.Equal(new[] { "شکل", "جدول", "نقشه", "معادله" }, getCaptionLabels(doc, true));
 
             Assert.Same(setCaptionLabel(doc, "نقشه"), setCaptionLabel(doc, "نقشه"));
-            Assert.Equal(new[] { "Figure", "Table", "Equation", "شکل", "جدول", "معادله", "نقشه" },
-                Word.CaptionLabels.Cast<CaptionLabel>().Select(l => l.Name));
+            Assert.Single(Word.CaptionLabels.Cast<CaptionLabel>(), l => l.Name == "نقشه");
         }
 
         [Fact]

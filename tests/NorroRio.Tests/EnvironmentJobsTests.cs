@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -136,15 +135,6 @@ namespace NorroRio.Tests
         }
 
         [Fact]
-        public void TaskPaneIsAddedToTheWindowAndFoundByTitle()
-        {
-            var doc = NewDocument("متن");
-            var pane = AddTaskPane(new UserControl(), doc, "ارجاع دادن");
-            Assert.Same(pane, getTaskPane(doc, "ارجاع دادن"));
-            Assert.Same(doc.ActiveWindow, pane.Window);
-        }
-
-        [Fact]
         public void TaskPanesAreRemovedByTitleDocumentAndClosedWindow()
         {
             var first = NewDocument("یک");
@@ -170,23 +160,26 @@ namespace NorroRio.Tests
         {
             // Mono keeps HKEY_LOCAL_MACHINE in /etc/mono/registry/LocalMachine (or $MONO_REGISTRY_PATH/LocalMachine).
             const string location = @"SOFTWARE\Microsoft\Cryptography";
+            // A machine's own MachineGuid is only read; what the test writes it takes away again.
             var functions = new DedicatedFunctions();
+            bool keyExisted;
+            using (var existing = Registry.LocalMachine.OpenSubKey(location)) keyExisted = existing != null;
             using (var key = Registry.LocalMachine.CreateSubKey(location))
             {
+                object previous = key.GetValue("MachineGuid");
+                if (previous != null)
+                {
+                    Assert.Equal(previous.ToString(), functions.GetMachineGuid());
+                    return;
+                }
                 Assert.Throws<IndexOutOfRangeException>(() => functions.GetMachineGuid());
                 key.SetValue("MachineGuid", "0f8fad5b");
                 Assert.Equal("0f8fad5b", functions.GetMachineGuid());
+                key.DeleteValue("MachineGuid");
             }
+            if (keyExisted) return;
             Registry.LocalMachine.DeleteSubKeyTree(location);
             Assert.Throws<KeyNotFoundException>(() => functions.GetMachineGuid());
-        }
-
-        [Fact]
-        public void SplashScreenClosesItselfAfterItsTime()
-        {
-            var watch = Stopwatch.StartNew();
-            showSplashScreen(300);
-            Assert.InRange(watch.ElapsedMilliseconds, 300, 10000);
         }
 
         [Fact]

@@ -108,6 +108,8 @@ namespace NorroRio.Tests
                 var doc = OpenFile("upload.docx");
                 addVariable(doc, VariableServerIDs._variable_server_DocumentID.ToString(), "7");
                 uploadDocument(doc, true);
+                boxes.Pump(() => false, 1000);
+                Assert.False(Directory.Exists(Path.Combine(portal.Data, "documents")));
                 addVariable(doc, VariableFieldIDs._variable_field_Title_Fa.ToString(), "عنوان");
                 setORAddStaticVariableValue(doc, VariableOptionIDs._variable_option_FootnoteStyle.ToString(), "1", false);
 

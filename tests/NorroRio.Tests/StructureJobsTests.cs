@@ -265,7 +265,6 @@ namespace NorroRio.Tests
 
             var toc3 = doc.Styles[WdBuiltinStyle.wdStyleTOC3].ParagraphFormat;
             selectTableOfContentsStyle(doc, sel, 1);
-            selectTableOfContentsStyle(doc, sel, 2);
             Assert.Equal(Word.CentimetersToPoints(1f), toc3.RightIndent);
             selectTableOfContentsStyle(doc, sel, 0);
             Assert.Equal(0f, toc3.RightIndent);

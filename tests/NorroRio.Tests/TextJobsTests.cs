@@ -31,7 +31,6 @@ namespace NorroRio.Tests
             {
                 DedicatedFunctions.StringCorrection(form, doc.Content.Paragraphs[1].Range, models);
                 Assert.Equal($"کتاب{Zwnj}ها و دفتر{Zwnj}ها 5٪\rقلم ها\r", doc.Content.Text);
-                Assert.Equal(2, form.Count);
                 Assert.Equal("2 مورد اصلاح شد", form.MessageText);
             }
             Assert.Equal(2, models.Count);
@@ -71,7 +70,7 @@ namespace NorroRio.Tests
                     Assert.Equal($"پانویس{other}ها", doc.Footnotes[1].Range.Text);
                     Assert.Equal($"سرصفحه{other}ها\r", header.Range.Text);
                     Assert.Equal($"کادر{other}ها", box.TextFrame.TextRange.Text);
-                    Assert.Equal(on ? 4 : 1, form.Count);
+                    Assert.Equal((on ? 4 : 1) + " مورد اصلاح شد", form.MessageText);
                 }
             }
             finally
