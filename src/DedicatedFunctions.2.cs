@@ -431,8 +431,8 @@ namespace NorroRio
                 var documentID = getStaticVariableValue(doc, VariableServerIDs._variable_server_DocumentID.ToString());
 
                 // make file and json
-                const string url = "http://portal.example/api/";
-                string urlParameters = $"save?id={documentID}&config={statusitemsWithConfigMetaData}";
+                const string url = "https://portal.example/api/";
+                string urlParameters = $"save?id={documentID}&config={Uri.EscapeDataString(statusitemsWithConfigMetaData.ToString())}";
 
                 // prepare the form data.
                 MultipartFormDataContent form = new MultipartFormDataContent();
@@ -452,7 +452,7 @@ namespace NorroRio
                 httpAsyncPostRequest(url, urlParameters, token,
                     onResult: (result) =>
                     {
-                        var jsonDocument = JsonDocument.Parse(result);
+                        using var jsonDocument = JsonDocument.Parse(result);
                         JsonElement root = jsonDocument.RootElement;
 
                         // get new time of updated 
@@ -540,7 +540,7 @@ namespace NorroRio
                 form.Add(fileContent, "file", "reportFile"+fileExtension);
             }
             // upload objects
-            httpAsyncPostRequest("http://portal.example/api/", endurl, null,
+            httpAsyncPostRequest("https://portal.example/api/", endurl, null,
                 onResult: (r) =>
                 {
                 }, 
@@ -635,11 +635,11 @@ namespace NorroRio
 
             // getting version 
             var ver = NorroRio.Forms.NorroRioManager.DocumentManager.View.BugReport.AssemblyVersion.Replace(".", "");
-            const string url = "http://portal.example/api/";
+            const string url = "https://portal.example/api/";
             string endurl = $"update?ver=" + ver;
 
             // prepare the web page we will be asking for
-            var client = new HttpClient();
+            using var client = new HttpClient();
             client.BaseAddress = new Uri(url);
 
             // add header accept json
@@ -718,13 +718,13 @@ namespace NorroRio
         /// <returns></returns>
         internal static Task<bool> getDocumentServerAndUpdateVariables(Microsoft.Office.Interop.Word.Document doc, string token, string documentID)
         {
-            const string url = "http://portal.example/api/";
+            const string url = "https://portal.example/api/";
             string endurl = $"get-document/{documentID}";
 
             return httpGetRequest(url, endurl, token,
                 onResult: (result) =>
                 {
-                    var jsonDocument = JsonDocument.Parse(result);
+                    using var jsonDocument = JsonDocument.Parse(result);
                     JsonElement root = jsonDocument.RootElement;
 
                     if (getStaticVariableValue(doc, VariableServerIDs._variable_server_DocumentID.ToString()) ==
@@ -827,7 +827,7 @@ namespace NorroRio
             Action<string> onResult,
             Action<HttpResponseMessage> onFailed, HttpContent httpContent = null)
         {
-            var client = new HttpClient();
+            using var client = new HttpClient();
             client.BaseAddress = new Uri(URL);
             client.DefaultRequestHeaders
                 .Accept
@@ -883,7 +883,7 @@ namespace NorroRio
             Action<string> onResult,
             Action<HttpResponseMessage> onFailed)
         {
-            var client = new HttpClient();
+            using var client = new HttpClient();
             client.BaseAddress = new Uri(URL);
             client.DefaultRequestHeaders
                 .Accept
@@ -930,7 +930,7 @@ namespace NorroRio
         internal static async Task<bool> httpGetRequest(string URL, string urlParameters, string bearerToken,
             Action<string> onResult, Action<HttpResponseMessage> onFailed)
         {
-            var client = new HttpClient();
+            using var client = new HttpClient();
             client.BaseAddress = new Uri(URL);
             client.DefaultRequestHeaders
                 .Accept

@@ -290,6 +290,7 @@ namespace NorroRio
             var errorMessage = message;
 
             if (errorCode != -1) errorMessage += "\n" + "کد خطا: " + errorCode;
+            var reportText = errorMessage;
 
             // Messages that contain the word for "server" are not reported back unless
             // sendErrorToServer asks for it. Any other message is always reported.
@@ -300,7 +301,7 @@ namespace NorroRio
                     // not block the message box on the UI thread.
                     System.Threading.Tasks.Task.Run(() =>
                     {
-                        var bodyText = errorMessage;
+                        var bodyText = reportText;
 
                         // A non-empty stored token counts as signed in, and only then is the
                         // stored mobile number put into the report.
@@ -405,8 +406,12 @@ namespace NorroRio
 
 
             // First() throws if WMI returns no row, and that fails the whole report.
-            var os = new System.Management.ManagementObjectSearcher("select * from Win32_OperatingSystem").Get().Cast<System.Management.ManagementObject>().First();
-            var gpu = new System.Management.ManagementObjectSearcher("select * from Win32_Processor").Get().Cast<System.Management.ManagementObject>().First();
+            using var osSearcher = new System.Management.ManagementObjectSearcher("select * from Win32_OperatingSystem");
+            using var gpuSearcher = new System.Management.ManagementObjectSearcher("select * from Win32_Processor");
+            using var osResults = osSearcher.Get();
+            using var gpuResults = gpuSearcher.Get();
+            var os = osResults.Cast<System.Management.ManagementObject>().First();
+            var gpu = gpuResults.Cast<System.Management.ManagementObject>().First();
 
             information += linespace + newLine;
             information += "اطلاعات پایه:" + newLine;
@@ -437,7 +442,8 @@ namespace NorroRio
             information += tab + "سیستم عامل: " + ((string)os["Caption"]).Trim() + newLine;
             information += tab + "نسخه سیستم عامل: " + (string)os["Version"] + " (" + (string)os["OSArchitecture"] + ")" + newLine;
             // DPI is turned into a percent of 96 DPI. For example, 144 DPI gives 150.
-            var DPIscale = System.Drawing.Graphics.FromHwnd(System.IntPtr.Zero).DpiX * 100f / 96;
+            using var screenGraphics = System.Drawing.Graphics.FromHwnd(System.IntPtr.Zero);
+            var DPIscale = screenGraphics.DpiX * 100f / 96;
             information += tab + "وضوح نمایش: " + Globals.ThisAddIn.Application.System.HorizontalResolution.ToString() + "x" + Globals.ThisAddIn.Application.System.VerticalResolution.ToString() +
                 " (مقیاس: %" + DPIscale.ToString() + ")" + newLine;
             // WMI gives these memory sizes in kilobytes, so dividing by 1024 gives MB. For

@@ -52,8 +52,8 @@ namespace NorroRio
             string UUID = string.Empty;
             // If the query returns several rows, the last UUID wins. If it returns none, the
             // result is an empty string.
-            ManagementObjectSearcher mos = new ManagementObjectSearcher("SELECT UUID FROM Win32_ComputerSystemProduct");
-            ManagementObjectCollection moc = mos.Get();
+            using ManagementObjectSearcher mos = new ManagementObjectSearcher("SELECT UUID FROM Win32_ComputerSystemProduct");
+            using ManagementObjectCollection moc = mos.Get();
             foreach (ManagementObject mo in moc)
             {
                 UUID = mo["UUID"] as string;

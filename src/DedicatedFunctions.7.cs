@@ -45,7 +45,7 @@ namespace NorroRio
             Next,
             Previous
         }
-        internal static async void updateDocument(Document doc)
+        internal static async void updateDocument(Document doc, int retries = 3)
         {
             // The client details are sent on a worker thread; the content-control and table
             // updates after the await run once that returns true.
@@ -67,7 +67,8 @@ namespace NorroRio
                     }
                     RequestToServer.newSendToServerRequest(WebMethodFW.GetDataByRecordCodeSentence, newParameters, AccessToken.TokenValue, async (onResult) =>
                     {
-                        var jsonResult = JsonDocument.Parse(onResult).RootElement;
+                        using var jsonDocument = JsonDocument.Parse(onResult);
+                        var jsonResult = jsonDocument.RootElement;
                         if (VariableFieldFunctions.isResultSuccessful(jsonResult) && jsonResult.TryGetProperty("data", out JsonElement documentData))
                         {
                             // افزودن داده های وب متغیرهای متنی سند
@@ -136,9 +137,10 @@ namespace NorroRio
                     return;
                 }
                 // When the server step fails and the document is not read-only, this calls itself
-                // again with no delay and no retry limit; it stops only once the send succeeds or
-                // the check reports read-only access.
-                updateDocument(doc);
+                // again, at most retries more times; it stops sooner once the send succeeds or the
+                // check reports read-only access.
+                if (retries > 0)
+                    updateDocument(doc, retries - 1);
             }
         }
         /// <summary>
@@ -191,7 +193,8 @@ namespace NorroRio
 
                 RequestToServer.newSendToServerRequest(WebMethodFW.DoSentence, parameters, AccessToken.TokenValue, (onResult) =>
                 {
-                    var root = JsonDocument.Parse(onResult).RootElement;
+                    using var jsonDocument = JsonDocument.Parse(onResult);
+                    var root = jsonDocument.RootElement;
                     // Only a status of exactly "1" counts as success; any other value shows the
                     // malformed-response message.
                     if (root.TryGetProperty("status", out JsonElement status) && status.GetString() == "1")
@@ -200,7 +203,8 @@ namespace NorroRio
                         {
                             // The "config" property holds a JSON document encoded as a string, so
                             // it is parsed a second time before its fields are read.
-                            var configRoot = JsonDocument.Parse(configElement.GetString()).RootElement;
+                            using var configDocument = JsonDocument.Parse(configElement.GetString());
+                            var configRoot = configDocument.RootElement;
                             string[] variableFieldNames = Enum.GetNames(typeof(VariableFieldIDs));
                             foreach (JsonProperty property in configRoot.EnumerateObject())
                             {
@@ -237,8 +241,8 @@ namespace NorroRio
                                     {
                                         string valueStaticVariableValue = getStaticVariableValue(doc, variableFieldName);
                                         // The value "[-1]" resets the stored variable to an empty
-                                        // string, but the content control still receives "[-1]"
-                                        // because the local copy is passed unchanged.
+                                        // string; changeContentControlContents writes "[-1]" into
+                                        // the content control as an empty string too.
                                         if (valueStaticVariableValue == "[-1]")
                                         {
                                             setORAddStaticVariableValue(doc, variableFieldName.ToString(), "", false);

@@ -10,7 +10,7 @@ namespace NorroRio.Classes
     internal class SendToServer
     {
         /// <summary>
-        /// Posts parameters as one JSON object to http://portal.example/api/web-method/ followed by
+        /// Posts parameters as one JSON object to https://portal.example/api/web-method/ followed by
         /// the web method's name (e.g. web-method/DoSentence), with the token as a bearer token
         /// when there is one; onResult gets the response text of a success status. A failure, or
         /// an error in onResult, is written to the debug log.
@@ -21,7 +21,7 @@ namespace NorroRio.Classes
             {
                 using (var client = new HttpClient())
                 {
-                    client.BaseAddress = new Uri("http://portal.example/api/");
+                    client.BaseAddress = new Uri("https://portal.example/api/");
                     if (!string.IsNullOrEmpty(token))
                     {
                         client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", token);

@@ -1,12 +1,19 @@
-// Replaces the add-in's web server (http://portal.example/api/) for runs and tests here: one
+// Replaces the add-in's web server (https://portal.example/api/) for runs and tests here: one
 // HttpListener program that answers the requests the add-in sends from what it stored in its data
-// folder or was given on its command line. The add-in reaches it through http_proxy.
+// folder or was given on its command line. The add-in reaches it through https_proxy: the port
+// takes the proxy's CONNECT, ends the TLS with the Portal's own certificate for portal.example
+// (portal.pfx) and hands the requests inside to the HttpListener.
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.Security;
+using System.Net.Sockets;
+using System.Security.Cryptography.X509Certificates;
 using System.Text;
+using System.Threading.Tasks;
 using System.Text.Encodings.Web;
 using System.Text.Json;
 using System.Text.Json.Nodes;
@@ -41,11 +48,27 @@ namespace Portal
             important = args.Length > 3 && args[3] == "1" ? 1 : 0;
             link = args.Length > 4 ? args[4] : "";
 
-            // "*": the request line carries the add-in's host (portal.example), which a
+            X509Certificate2 certificate = trustedCertificate();
+            var inner = new TcpListener(IPAddress.Loopback, 0);
+            inner.Start();
+            int innerPort = ((IPEndPoint)inner.LocalEndpoint).Port;
+            inner.Stop();
+
+            // "*": the Host header carries the add-in's host (portal.example), which a
             // 127.0.0.1 prefix would refuse; requests from other machines are refused below
             var listener = new HttpListener();
-            listener.Prefixes.Add("http://*:" + port + "/");
+            listener.Prefixes.Add("http://*:" + innerPort + "/");
             listener.Start();
+            var proxy = new TcpListener(IPAddress.Loopback, port);
+            proxy.Start();
+            Task.Run(() =>
+            {
+                while (true)
+                {
+                    TcpClient client = proxy.AcceptTcpClient();
+                    Task.Run(() => tunnel(client, innerPort, certificate));
+                }
+            });
             Console.WriteLine("listening on port " + port + ", data in " + data);
             while (true)
             {
@@ -68,6 +91,63 @@ namespace Portal
                 context.Response.ContentLength64 = body.Length;
                 context.Response.OutputStream.Write(body, 0, body.Length);
                 context.Response.Close();
+            }
+        }
+
+        /// <summary>
+        /// portal.pfx, a certificate for portal.example alone (no CA), which the add-in's TLS check
+        /// asks this user to trust: it is added to Mono's trust store of the user with cert-sync,
+        /// as a development server's certificate is
+        /// </summary>
+        private static X509Certificate2 trustedCertificate()
+        {
+            byte[] pfx;
+            using (Stream stream = typeof(Program).Assembly.GetManifestResourceStream("Portal.portal.pfx"))
+            using (var memory = new MemoryStream())
+            {
+                stream.CopyTo(memory);
+                pfx = memory.ToArray();
+            }
+            var certificate = new X509Certificate2(pfx, "");
+            string pem = Path.Combine(Path.GetTempPath(), "portal.example.crt");
+            File.WriteAllText(pem, "-----BEGIN CERTIFICATE-----\n" + Convert.ToBase64String(certificate.RawData, Base64FormattingOptions.InsertLineBreaks) + "\n-----END CERTIFICATE-----\n");
+            Process.Start(new ProcessStartInfo("cert-sync", "--quiet --user \"" + pem + "\"") { UseShellExecute = false }).WaitForExit();
+            return certificate;
+        }
+
+        /// <summary>
+        /// One client of the proxy port: its CONNECT is answered, the TLS inside ended with the
+        /// certificate, and the requests in it passed to the HttpListener on innerPort and back
+        /// </summary>
+        private static void tunnel(TcpClient client, int innerPort, X509Certificate2 certificate)
+        {
+            using (client)
+            {
+                NetworkStream stream = client.GetStream();
+                string head = "";
+                while (!head.EndsWith("\r\n\r\n"))
+                {
+                    int next = stream.ReadByte();
+                    if (next < 0)
+                    {
+                        return;
+                    }
+                    head += (char)next;
+                }
+                byte[] reply = Encoding.ASCII.GetBytes(head.StartsWith("CONNECT ")
+                    ? "HTTP/1.1 200 Connection established\r\n\r\n"
+                    : "HTTP/1.1 405 Method Not Allowed\r\nContent-Length: 0\r\nConnection: close\r\n\r\n");
+                stream.Write(reply, 0, reply.Length);
+                if (!head.StartsWith("CONNECT "))
+                {
+                    return;
+                }
+                using (var tls = new SslStream(stream))
+                using (var server = new TcpClient("127.0.0.1", innerPort))
+                {
+                    tls.AuthenticateAsServer(certificate);
+                    Task.WaitAny(tls.CopyToAsync(server.GetStream()), server.GetStream().CopyToAsync(tls));
+                }
             }
         }
 
@@ -134,8 +214,8 @@ namespace Portal
 
         /// <summary>
         /// save?id=ID&amp;config=JSON with the multipart file: documents/ID/document.docx and
-        /// documents/ID/config.json; the add-in puts the config's JSON text into the query
-        /// unescaped, so everything after "config=" is the config
+        /// documents/ID/config.json; the add-in escapes the config's JSON text, so everything
+        /// after "config=" is the config
         /// </summary>
         private static (int, object) save(string query, Dictionary<string, (string fileName, byte[] bytes)> form)
         {

@@ -8,7 +8,7 @@ namespace NorroRio.Tests
 {
     /// <summary>
     /// stubs/Portal started on a free loopback port with a data folder of its own; the add-in's
-    /// requests reach it through http_proxy, which Mono's HttpClient reads for each new client.
+    /// requests reach it through https_proxy, which Mono's HttpClient reads for each new client.
     /// </summary>
     public sealed class Portal : IDisposable
     {
@@ -30,7 +30,7 @@ namespace NorroRio.Tests
             });
             if (process.StandardOutput.ReadLine()?.StartsWith("listening") != true)
                 throw new InvalidOperationException("stubs/Portal did not start");
-            Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + port);
+            Environment.SetEnvironmentVariable("https_proxy", "http://127.0.0.1:" + port);
         }
 
         /// <summary>The same setting with the server gone: a port nothing listens on.</summary>
@@ -40,7 +40,7 @@ namespace NorroRio.Tests
             listener.Start();
             int port = ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
-            Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + port);
+            Environment.SetEnvironmentVariable("https_proxy", "http://127.0.0.1:" + port);
         }
 
         public string Read(string file) => File.ReadAllText(Path.Combine(Data, file));

@@ -16,7 +16,7 @@ namespace NorroRio.Tests
 {
     public class ServerJobsTests : AddInTest
     {
-        private const string api = "http://portal.example/api/";
+        private const string api = "https://portal.example/api/";
         private readonly string folder = Path.Combine(Path.GetTempPath(), "norrorio-" + Guid.NewGuid().ToString("N"));
 
         public ServerJobsTests() => Directory.CreateDirectory(folder);
@@ -40,7 +40,7 @@ namespace NorroRio.Tests
             string answer = null;
             HttpResponseMessage failure = null;
             var form = new MultipartFormDataContent { { new StreamContent(new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)), "file", "documentfile.docx" } };
-            httpAsyncPostRequest(api, $"save?id={id}&config={config}", null, r => answer = r, f => failure = f, form);
+            httpAsyncPostRequest(api, $"save?id={id}&config={Uri.EscapeDataString(config)}", null, r => answer = r, f => failure = f, form);
             boxes.Pump(() => answer != null || failure != null);
             return (answer, failure);
         }
