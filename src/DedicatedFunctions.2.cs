@@ -988,7 +988,7 @@ namespace NorroRio
                     OMath newOMath = args.Item(i);
                     newOMath.ConvertToNormalText();
 
-                    if (oMath.Functions.Count > 1)
+                    if (newOMath.Functions.Count > 0)
                     {
                         recursiveOMathFunctions(newOMath);
                     }

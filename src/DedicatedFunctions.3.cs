@@ -204,8 +204,8 @@ namespace NorroRio
 
             word_table.ID = "{tableTwoColumnPoem}";
 
-            // Columns.Add inserts a new column before the one passed in, so the table then has
-            // three columns.
+            // Columns.Add puts the new column just left of the one passed in, which in this
+            // right-to-left table makes it column 2 of three, between the two hemistichs.
             word_table.Columns.Add(word_table.Columns[1]);
 
             // Column 2 is fixed at 10 mm. Only columns 1 and 3 are processed as text cells below.

@@ -827,10 +827,12 @@ namespace NorroRio
             // out large.
             var size = cc.Range.Font.Size > 200 ? cc.Range.Font.Size : 300;
 
-            var myFont = new Font(cc.Range.Font.Name, size);
+            using var myFont = new Font(cc.Range.Font.Name, size);
 
             // The text is measured with no padding, so the bitmap fits the text tightly.
-            var q = System.Windows.Forms.TextRenderer.MeasureText(Graphics.FromImage(new Bitmap(1000, 1000)),
+            using var measureBitmap = new Bitmap(1000, 1000);
+            using var measureGraphics = Graphics.FromImage(measureBitmap);
+            var q = System.Windows.Forms.TextRenderer.MeasureText(measureGraphics,
                 cc.Range.Text, myFont, new System.Drawing.Size(0, 0), System.Windows.Forms.TextFormatFlags.NoPadding);
 
             var fontWidth = q.Width;
@@ -845,7 +847,7 @@ namespace NorroRio
                     // Anti-aliasing smooths the edges of the big glyphs once the bitmap is scaled
                     // down in the document.
                     g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
-                    var sf = new StringFormat();
+                    using var sf = new StringFormat();
                     sf.LineAlignment = StringAlignment.Center;
                     sf.Alignment = StringAlignment.Center;
                     g.DrawString(cc.Range.Text, myFont, Brushes.Black, rect, sf);
@@ -855,8 +857,8 @@ namespace NorroRio
                 try
                 {
                     // The control is selected and unlocked before deleting, because locked
-                    // controls cannot be deleted. Delete(true) keeps the contents, and the picture
-                    // then goes at the selection.
+                    // controls cannot be deleted. Delete(true) removes the contents too, and the
+                    // picture then goes at the selection.
                     cc.Range.Select();
                     cc.LockContentControl = false;
                     cc.LockContents = false;

@@ -30,9 +30,10 @@ namespace NorroRio
         internal static void BesmellahToImage(Microsoft.Office.Interop.Word.Selection selection, float fontSi, string fontName, string text)
         {
             float fs = (fontSi > 200) ? fontSi : 300;
-            System.Drawing.Font font = new System.Drawing.Font(fontName, fs);
+            using System.Drawing.Font font = new System.Drawing.Font(fontName, fs);
 
-            Graphics gg = Graphics.FromImage(new Bitmap(1500, 1500));
+            using Bitmap measureBitmap = new Bitmap(1500, 1500);
+            using Graphics gg = Graphics.FromImage(measureBitmap);
             Size s = TextRenderer.MeasureText(gg, text, font, new Size(), TextFormatFlags.NoPadding);
             int width = s.Width;
             int height = s.Height;
@@ -45,7 +46,7 @@ namespace NorroRio
 
                     graph.TextRenderingHint = TextRenderingHint.AntiAlias;
 
-                    System.Drawing.StringFormat strFormat = new System.Drawing.StringFormat();
+                    using System.Drawing.StringFormat strFormat = new System.Drawing.StringFormat();
                     strFormat.LineAlignment = StringAlignment.Center;
                     strFormat.Alignment = StringAlignment.Center;
 
@@ -379,53 +380,58 @@ namespace NorroRio
             Globals.ThisAddIn.Application.UndoRecord.StartCustomRecord("بروزرسانی فهرست و جداول");
             Globals.ThisAddIn.Application.ScreenUpdating = false;
 
-            Microsoft.Office.Interop.Word.Range range = selection.Range;
-            updateChapters(doc);
-
-            doc.Fields.Update();
-
-            doc.PrintPreview();
-            doc.ClosePrintPreview();
-
-            //index table
-            foreach (Index index in doc.Indexes)
+            try
             {
-                index.Update();
-            }
+                Microsoft.Office.Interop.Word.Range range = selection.Range;
+                updateChapters(doc);
 
-            //table of contents
-            foreach (TableOfContents TOC in doc.TablesOfContents)
-            {
-                TOC.Update();
-                TOC.Range.Font.Size = 12;
-            }
+                doc.Fields.Update();
 
-            //table of figures
-            foreach (TableOfFigures TOF in doc.TablesOfFigures)
-            {
-                TOF.Update();
-                if (TOF.Range.Text.ToLower().Trim() == "No table of figures entries found.".ToLower().Trim())
+                doc.PrintPreview();
+                doc.ClosePrintPreview();
+
+                //index table
+                foreach (Index index in doc.Indexes)
                 {
-                    string s = "No table of figures entries found.".ToLower().Trim();
-                    TOF.Range.Select();
-                    selection.EndKey();
-                    selection.MoveLeft(Unit: WdUnits.wdCharacter, Count: 1);
-                    for (int i = 0; i < s.Length - 1; i++) selection.TypeBackspace();
-
-                    selection.TypeText("هیچ آیتمی از replace1 وجود ندارد، برای نمایش فهرست، عنوانی را اضافه نمایید".Replace("replace1", TOF.Caption));
+                    index.Update();
                 }
+
+                //table of contents
+                foreach (TableOfContents TOC in doc.TablesOfContents)
+                {
+                    TOC.Update();
+                    TOC.Range.Font.Size = 12;
+                }
+
+                //table of figures
+                foreach (TableOfFigures TOF in doc.TablesOfFigures)
+                {
+                    TOF.Update();
+                    if (TOF.Range.Text.ToLower().Trim() == "No table of figures entries found.".ToLower().Trim())
+                    {
+                        string s = "No table of figures entries found.".ToLower().Trim();
+                        TOF.Range.Select();
+                        selection.EndKey();
+                        selection.MoveLeft(Unit: WdUnits.wdCharacter, Count: 1);
+                        for (int i = 0; i < s.Length - 1; i++) selection.TypeBackspace();
+
+                        selection.TypeText("هیچ آیتمی از replace1 وجود ندارد، برای نمایش فهرست، عنوانی را اضافه نمایید".Replace("replace1", TOF.Caption));
+                    }
+                }
+
+                //Bibliography
+                updateBibliography(doc, selection, accessType);
+
+                //apply old selection and jump scroll to selection
+                range.Select();
+                doc.ActiveWindow.ScrollIntoView(range);
             }
-
-            //Bibliography
-            updateBibliography(doc, selection, accessType);
-
-            //apply old selection and jump scroll to selection
-            range.Select();
-            doc.ActiveWindow.ScrollIntoView(range);
-
-            //enable ScreenUpdating 
-            Globals.ThisAddIn.Application.ScreenUpdating = true;
-            Globals.ThisAddIn.Application.UndoRecord.EndCustomRecord();
+            finally
+            {
+                //enable ScreenUpdating 
+                Globals.ThisAddIn.Application.ScreenUpdating = true;
+                Globals.ThisAddIn.Application.UndoRecord.EndCustomRecord();
+            }
         }
 
         /// <summary>
@@ -442,8 +448,8 @@ namespace NorroRio
             Microsoft.Office.Interop.Word.Range range = selection.Range;
             foreach (Source source in Globals.ThisAddIn.Application.ActiveDocument.Bibliography.Sources)
             {
-                char firstAuthorChar = source["Author"].Trim()[0];
-                char firstEnglishCharOnAuthor = source["Author"].Trim().Replace("\u200B", "")[0];
+                char firstAuthorChar = source["Author"].Trim().FirstOrDefault();
+                char firstEnglishCharOnAuthor = source["Author"].Trim().Replace("\u200B", "").FirstOrDefault();
                 if (IsPersianChar(firstAuthorChar))
                 {
                     source["Author"] = "\u200B" + source["Author"];
@@ -755,7 +761,7 @@ namespace NorroRio
                 if (accessType == AccessType.AccessGranted)
                 {
                     setNumberFootnoteStyle(doc, selection, newFootnote,
-                        int.Parse(getStaticVariableValue(doc, VariableOptionIDs._variable_option_FootnoteNumberStyle.ToString())));
+                        int.TryParse(getStaticVariableValue(doc, VariableOptionIDs._variable_option_FootnoteNumberStyle.ToString()), out int numberStyle) ? numberStyle : -1);
                 }
 
                 Globals.ThisAddIn.Application.ScreenUpdating = true;

@@ -177,9 +177,10 @@ namespace NorroRio
                             // Opening the first readable .docx or .docm file loads the OpenXml
                             // library ahead of time; the body is read only to touch it. The break
                             // stops after one success, and files that fail to open are skipped.
-                            WordprocessingDocument document = WordprocessingDocument.Open(fileName, false);
-                            var body = document?.MainDocumentPart?.Document?.Body;
-                            document.Dispose();
+                            using (WordprocessingDocument document = WordprocessingDocument.Open(fileName, false))
+                            {
+                                var body = document?.MainDocumentPart?.Document?.Body;
+                            }
                             break;
                         }
                         catch (Exception)
@@ -288,7 +289,6 @@ namespace NorroRio
             // saved, so restoreInitialSettings can put them back.
             if (Globals.ThisAddIn.accessedInOpen == false && Globals.ThisAddIn.accessedInStartup == false)
             {
-                Globals.ThisAddIn.setInitialSettings = true;
                 try
                 {
                     // The user's current options must be saved before they are overwritten on the
@@ -298,6 +298,7 @@ namespace NorroRio
                     Globals.ThisAddIn.previousArabicNumeral = Globals.ThisAddIn.Application.Options.ArabicNumeral;
                     Globals.ThisAddIn.previousDocumentViewDirection = Globals.ThisAddIn.Application.Options.DocumentViewDirection;
                     Globals.ThisAddIn.previousDisplayAlerts = Globals.ThisAddIn.Application.DisplayAlerts;
+                    Globals.ThisAddIn.setInitialSettings = true;
 
                     // This writes into the Office 16.0 registry hive under HKCU. It affects only
                     // the Office version that reads that key.

@@ -6,7 +6,7 @@ namespace NorroRio
     public partial class ThisAddIn
     {
         internal bool accessedInOpen = false, accessedInStartup = false, setInitialSettings = false;
-        internal bool DocumentManagerFormVisible = false;
+        internal bool CaptionsReferSettingsFormVisible = false;
         internal WdMeasurementUnits previousMeasurementUnits;
         internal WdAraSpeller previousAraSpeller;
         internal WdArabicNumeral previousArabicNumeral;

@@ -252,6 +252,7 @@ namespace NorroRio.Tests
             var sel = doc.ActiveWindow.Selection;
             var table = doc.Tables.Add(doc.Range(6, 6), 1, 2);
             doc.Fields.Add(table.Range, WdFieldType.wdFieldBibliography);
+            doc.Bibliography.Sources.Add("<Source><Author></Author></Source>");
             doc.Bibliography.Sources.Add("<Source><Author>رضایی</Author></Source>");
             doc.Bibliography.Sources.Add("<Source><Author>Smith</Author></Source>");
             setORAddStaticVariableValue(doc, VariableOptionIDs._variable_option_BibliographyStyle.ToString(), "IEEE", false);
@@ -260,7 +261,7 @@ namespace NorroRio.Tests
             Assert.Equal(WdTableDirection.wdTableDirectionLtr, table.TableDirection);
             updateBibliography(doc, sel, AccessType.AccessGranted);
             var s = doc.Bibliography.Sources.Cast<Source>().ToList();
-            Assert.Equal(("\u200Bرضایی", "1065", "Smith", "1033"), (s[0]["Author"], s[0]["LCID"], s[1]["Author"], s[1]["LCID"]));
+            Assert.Equal(("", "\u200Bرضایی", "1065", "Smith", "1033"), (s[0]["Author"], s[1]["Author"], s[1]["LCID"], s[2]["Author"], s[2]["LCID"]));
             Assert.Equal((WdTableDirection.wdTableDirectionRtl, WdParagraphAlignment.wdAlignParagraphRight), (table.TableDirection, table.Cell(1, 2).Range.ParagraphFormat.Alignment));
 
             var toc3 = doc.Styles[WdBuiltinStyle.wdStyleTOC3].ParagraphFormat;

@@ -53,6 +53,8 @@ namespace NorroRio.Forms.CaptionSettings
             int nWidtEllipse,
             int nHeighEllipse
         );
+        [DllImport("Gdi32.dll", EntryPoint = "DeleteObject")]
+        private static extern bool DeleteObject(IntPtr hObject);
 
         public CaptionSettingsControl captionSettingsControl;
         public CaptionsReferSettingsForm(Document doc)
@@ -65,7 +67,7 @@ namespace NorroRio.Forms.CaptionSettings
             {
                 // This runs the fade-out before the close completes.
                 AnimateWindow(this.Handle, 100, AnimateWindowFlags.AW_HIDE | AnimateWindowFlags.AW_BLEND);
-                Globals.ThisAddIn.DocumentManagerFormVisible = false;
+                Globals.ThisAddIn.CaptionsReferSettingsFormVisible = false;
             };
             // The 5-pixel padding leaves a strip of the form's back colour around the docked host,
             // and that strip forms the border.
@@ -78,7 +80,9 @@ namespace NorroRio.Forms.CaptionSettings
             SetStyle(ControlStyles.ResizeRedraw, true);
             // The region has to exist before the first show, or the window appears with square
             // corners until it paints.
-            Region = Region.FromHrgn(CreateRoundRectRgn(1, 1, Width, Height, formBorderRadius * 2, formBorderRadius * 2));
+            IntPtr roundRegion = CreateRoundRectRgn(1, 1, Width, Height, formBorderRadius * 2, formBorderRadius * 2);
+            Region = Region.FromHrgn(roundRegion);
+            DeleteObject(roundRegion);
 
             timerOpenAnimation.Enabled = true;
             captionSettingsControl.CloseFormRequest += () => { closeForm(); };
@@ -255,7 +259,13 @@ namespace NorroRio.Forms.CaptionSettings
         {
             base.OnPaint(e);
             if (this.WindowState != FormWindowState.Minimized)
-                Region = Region.FromHrgn(CreateRoundRectRgn(1, 1, Width, Height, formBorderRadius * 2, formBorderRadius * 2));
+            {
+                // Region.FromHrgn copies the native region, so it is deleted here; the Region
+                // setter disposes the one it replaces.
+                IntPtr roundRegion = CreateRoundRectRgn(1, 1, Width, Height, formBorderRadius * 2, formBorderRadius * 2);
+                Region = Region.FromHrgn(roundRegion);
+                DeleteObject(roundRegion);
+            }
         }
 
         private void timerOpenAnimation_Tick(object sender, EventArgs e)
