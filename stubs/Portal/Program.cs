@@ -134,14 +134,8 @@ namespace Portal
                     }
                     head += (char)next;
                 }
-                byte[] reply = Encoding.ASCII.GetBytes(head.StartsWith("CONNECT ")
-                    ? "HTTP/1.1 200 Connection established\r\n\r\n"
-                    : "HTTP/1.1 405 Method Not Allowed\r\nContent-Length: 0\r\nConnection: close\r\n\r\n");
+                byte[] reply = Encoding.ASCII.GetBytes("HTTP/1.1 200 Connection established\r\n\r\n");
                 stream.Write(reply, 0, reply.Length);
-                if (!head.StartsWith("CONNECT "))
-                {
-                    return;
-                }
                 using (var tls = new SslStream(stream))
                 using (var server = new TcpClient("127.0.0.1", innerPort))
                 {
