@@ -10,7 +10,7 @@ using static NorroRio.DedicatedFunctions;
 
 namespace NorroRio.Tests
 {
-    /// <summary>J28: the add-in reads documents on disk with OpenXml, not through Word.</summary>
+    /// <summary>The add-in reads documents on disk with OpenXml, not through Word.</summary>
     public class DocumentsOnDiskTests : AddInTest, IDisposable
     {
         private readonly string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "norrorio-" + Guid.NewGuid().ToString("N"))).FullName;

@@ -7,7 +7,7 @@ using static NorroRio.DedicatedFunctions;
 
 namespace NorroRio.Tests
 {
-    public class CaptionFootnoteJobsTests : AddInTest
+    public class CaptionFootnoteTests : AddInTest
     {
         private static Selection Sel(Document doc) => doc.ActiveWindow.Selection;
         private static string Option(VariableOptionIDs id) => id.ToString();

@@ -11,7 +11,7 @@ using Xunit;
 
 namespace NorroRio.Tests
 {
-    public class TextJobsTests : AddInTest
+    public class TextTests : AddInTest
     {
         private const string Zwnj = "\u200C";
 
@@ -21,7 +21,6 @@ namespace NorroRio.Tests
         private static string Fonts(Range r) =>
             $"{r.Text}|{r.Font.Name}|{r.Font.Size}/{r.Font.SizeBi}|{r.Font.Bold}{r.Font.Italic}/{r.Font.BoldBi}{r.Font.ItalicBi}";
 
-        // J5
         [Fact]
         public void StringCorrectionOnRangeCorrectsItAndCounts()
         {
@@ -79,7 +78,6 @@ namespace NorroRio.Tests
             }
         }
 
-        // J6
         [Fact]
         public void DigitsAndDoubleNumbersConvertBothWays()
         {
@@ -110,7 +108,6 @@ namespace NorroRio.Tests
             Assert.Equal("12 3a14 14/3\r", doc.Content.Text);
         }
 
-        // J7
         [Fact]
         public void InsertTextReturnsTheTypedTextWithTheFontItSet()
         {
@@ -177,7 +174,6 @@ namespace NorroRio.Tests
             Assert.Equal(new SizeF(595.3f, 841.9f), DedicatedFunctions.getPageDocumentSize(doc));
         }
 
-        // J8
         [Fact]
         public void StylesFontsAndDirectionApplyToTheSelection()
         {

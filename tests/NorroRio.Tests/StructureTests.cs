@@ -12,7 +12,7 @@ using Ox = DocumentFormat.OpenXml;
 
 namespace NorroRio.Tests
 {
-    public class StructureJobsTests : AddInTest
+    public class StructureTests : AddInTest
     {
         const WdHeaderFooterIndex Primary = WdHeaderFooterIndex.wdHeaderFooterPrimary;
         const string Title = "_field_Title_Fa", Author = "_field_Author_Fa", Hidden = "_field_Hidden_Chapter1_Title";

@@ -14,12 +14,12 @@ using static NorroRio.DedicatedFunctions;
 
 namespace NorroRio.Tests
 {
-    public class ServerJobsTests : AddInTest
+    public class ServerTests : AddInTest
     {
         private const string api = "https://portal.example/api/";
         private readonly string folder = Path.Combine(Path.GetTempPath(), "norrorio-" + Guid.NewGuid().ToString("N"));
 
-        public ServerJobsTests() => Directory.CreateDirectory(folder);
+        public ServerTests() => Directory.CreateDirectory(folder);
 
         private Document OpenFile(string name, bool readOnly = false)
         {

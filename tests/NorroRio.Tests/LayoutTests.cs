@@ -10,7 +10,7 @@ using Shape = Microsoft.Office.Interop.Word.Shape;
 
 namespace NorroRio.Tests
 {
-    public class LayoutJobsTests : AddInTest
+    public class LayoutTests : AddInTest
     {
         private const string OneLine = "بیشتر از یک سطر را باید انتخاب کنید";
         private const int Green = 74 << 8, Grey = 53 * 0x010101; // luminosity of (0,74,0) is 53

@@ -12,8 +12,7 @@ using static NorroRio.DedicatedFunctions;
 
 namespace NorroRio.Tests
 {
-    /// <summary>J2, J3, J27, J29, J30, J32, J33.</summary>
-    public class EnvironmentJobsTests : AddInTest, IDisposable
+    public class EnvironmentTests : AddInTest, IDisposable
     {
         private readonly string dir = Path.Combine(Path.GetTempPath(), "norrorio-" + Guid.NewGuid().ToString("N"));
         private readonly List<string> made = new List<string>();
