@@ -442,21 +442,21 @@ namespace NorroRio
         {
             int order = 0;
             PageIDs result = pageID;
-            Dictionary<PageIDs, int> intables = new Dictionary<PageIDs, int>();
+            Dictionary<PageIDs, int> existingPages = new Dictionary<PageIDs, int>();
 
-            foreach (TemplateRelationshipModel y in TemplateAccess.getTemplateRelationshipModelList(university, templateTypes, documentType, true))
+            foreach (TemplateRelationshipModel relationship in TemplateAccess.getTemplateRelationshipModelList(university, templateTypes, documentType, true))
             {
                 // The requested page is never added to the candidates; only its order is taken. If
                 // it is missing from the template list, order stays 0, so every existing page
                 // counts as coming after it.
-                if (y.PageID == pageID) order = y.Order;
-                else if (isStaticVariableExist(doc, y.PageID.ToString())) intables.Add(y.PageID, y.Order);
+                if (relationship.PageID == pageID) order = relationship.Order;
+                else if (isStaticVariableExist(doc, relationship.PageID.ToString())) existingPages.Add(relationship.PageID, relationship.Order);
             }
             // The candidates are sorted by template order, so the first entry whose order is
             // greater than the requested one is the nearest existing page after it. Example:
             // existing orders A=2, B=5, C=8 and a requested order of 6 give C for Next and B for
             // Previous.
-            var items = intables.OrderBy(entry => entry.Value).ToList();
+            var items = existingPages.OrderBy(entry => entry.Value).ToList();
             int lastIndex = items.Count - 1;
             for (int i = 0; i < items.Count; i++)
             {
@@ -500,7 +500,7 @@ namespace NorroRio
             // whole section with its headers, footers and content controls. Any step that throws
             // before EndCustomRecord leaves the custom record open.
             Globals.ThisAddIn.Application.UndoRecord.StartCustomRecord("حذف بخش " + section.Index);
-            object start = Type.Missing; object end = Type.Missing;
+            object count = Type.Missing; object unit = Type.Missing;
             // Only the last section gets its headers and footers cleared. Each one is unlinked
             // first. While it is linked, its range belongs to the previous section's header or
             // footer, so deleting it would empty that one too.
@@ -509,12 +509,12 @@ namespace NorroRio
                 foreach (HeaderFooter header in section.Headers)
                 {
                     header.LinkToPrevious = false;
-                    header.Range.Delete(ref start, ref end);
+                    header.Range.Delete(ref unit, ref count);
                 }
                 foreach (HeaderFooter footer in section.Footers)
                 {
                     footer.LinkToPrevious = false;
-                    footer.Range.Delete(ref end, ref start);
+                    footer.Range.Delete(ref unit, ref count);
                 }
             }
             // Content controls in the section are unprotected before the range is deleted, because
@@ -523,7 +523,7 @@ namespace NorroRio
             // A section that is not the last one is removed with its own trailing break, and the
             // next section takes its place.
             if (doc.Sections.Count != section.Index)
-                section.Range.Delete(ref start, ref end);
+                section.Range.Delete(ref unit, ref count);
             else
             {
                 Range lastSectionRange = doc.Sections[doc.Sections.Count].Range;
@@ -535,18 +535,18 @@ namespace NorroRio
                 // That section and makes problems with adding new cover, thesis, ...
                 // In fact, it makes a blank page and thesis (or any kind of template...)
                 // Will be added after that and not the blank page
-                end = WdUnits.wdCharacter;
+                unit = WdUnits.wdCharacter;
                 // These two boxed values are reused as the Unit and Count arguments of MoveStart:
                 // one character, backwards. They are reset to Type.Missing before Delete so that
                 // Delete removes the whole range rather than a counted unit.
-                start = -1;
+                count = -1;
                 // The range start moves back one character so that the section break ending the
                 // previous section is deleted along with the last section. The comment above says
                 // why that is needed.
-                lastSectionRange.MoveStart(ref end, ref start);
-                start = Type.Missing;
-                end = Type.Missing;
-                lastSectionRange.Delete(ref start, ref end);
+                lastSectionRange.MoveStart(ref unit, ref count);
+                count = Type.Missing;
+                unit = Type.Missing;
+                lastSectionRange.Delete(ref unit, ref count);
             }
             Globals.ThisAddIn.Application.UndoRecord.EndCustomRecord();
         }
