@@ -128,7 +128,7 @@ namespace NorroRio
                             model.Search, 
                             model.MatchCase, 
                             model.MatchWholeWord,
-                            (object)(model.Wildcard == "1"? true : false), 
+                            model.Wildcard == "1", 
                             System.Type.Missing, 
                             System.Type.Missing,
                             System.Type.Missing,
@@ -303,7 +303,7 @@ namespace NorroRio
                                     model.Search, 
                                     model.MatchCase, 
                                     model.MatchWholeWord,
-                                    (object)(model.Wildcard == "1"? true : false), 
+                                    model.Wildcard == "1", 
                                     System.Type.Missing, 
                                     System.Type.Missing,
                                     true,
@@ -404,7 +404,7 @@ namespace NorroRio
             {
                 saveDocument(doc);
 
-                var statusitemsWithConfigMetaData = variablesToJsonServer(doc);
+                var config = variablesToJsonServer(doc);
 
                 // add manual configs to config json
 
@@ -415,13 +415,13 @@ namespace NorroRio
                     var range = abstractsContent[0].Range;
                     if (range != null)
                     {
-                        if (statusitemsWithConfigMetaData.ContainsKey(VariableFieldIDs._variable_field_Abstract_Fa.ToString()))
+                        if (config.ContainsKey(VariableFieldIDs._variable_field_Abstract_Fa.ToString()))
                         {
-                            statusitemsWithConfigMetaData[VariableFieldIDs._variable_field_Abstract_Fa.ToString()] = range.Text;
+                            config[VariableFieldIDs._variable_field_Abstract_Fa.ToString()] = range.Text;
                         }
                         else
                         {
-                            statusitemsWithConfigMetaData.Add(VariableFieldIDs._variable_field_Abstract_Fa.ToString(), range.Text);
+                            config.Add(VariableFieldIDs._variable_field_Abstract_Fa.ToString(), range.Text);
                         }
                     }
                 }
@@ -432,7 +432,7 @@ namespace NorroRio
 
                 // make file and json
                 const string url = "https://portal.example/api/";
-                string urlParameters = $"save?id={documentID}&config={Uri.EscapeDataString(statusitemsWithConfigMetaData.ToString())}";
+                string urlParameters = $"save?id={documentID}&config={Uri.EscapeDataString(config.ToString())}";
 
                 // prepare the form data.
                 MultipartFormDataContent form = new MultipartFormDataContent();
@@ -456,28 +456,28 @@ namespace NorroRio
                         JsonElement root = jsonDocument.RootElement;
 
                         // get new time of updated 
-                        root.TryGetProperty("updated", out JsonElement statusjson);
-                        var newupdateTime = statusjson.GetString();
+                        root.TryGetProperty("updated", out JsonElement updated);
+                        var updatedTime = updated.GetString();
 
                         // set updated time
                         setORAddStaticVariableValue(
                             doc,
                             VariableServerIDs._variable_server_UpdatedAt.ToString(),
-                            newupdateTime
+                            updatedTime
                         );
                         
                         // set updated file time
                         setORAddStaticVariableValue(
                             doc,
                             VariableServerIDs._variable_server_UpdatedFile.ToString(),
-                            newupdateTime
+                            updatedTime
                         );
                         
                         // set updated config time
                         setORAddStaticVariableValue(
                             doc,
                             VariableServerIDs._variable_server_UpdatedConfig.ToString(),
-                            newupdateTime
+                            updatedTime
                         );
                         
                         
@@ -576,8 +576,8 @@ namespace NorroRio
                                 MessageBoxDefaultButton.Button2
                             ) == DialogResult.Yes)
                         {
-                            updateresult.Content.TryGetProperty("link", out JsonElement Link);
-                            startUpdateLink(Link);
+                            updateresult.Content.TryGetProperty("link", out JsonElement optionalLink);
+                            startUpdateLink(optionalLink);
                         }
                         else return true;
                     }
@@ -590,8 +590,8 @@ namespace NorroRio
                             MessageBoxIcon.Warning,
                             MessageBoxDefaultButton.Button2
                         );
-                        updateresult.Content.TryGetProperty("link", out JsonElement Link2);
-                        startUpdateLink(Link2);
+                        updateresult.Content.TryGetProperty("link", out JsonElement mandatoryLink);
+                        startUpdateLink(mandatoryLink);
                         break;
                     default:
                         ShowMessage(
@@ -678,11 +678,11 @@ namespace NorroRio
                 {
 
                     // get important value =>  = high = 1 or optional = 0
-                    if (root.TryGetProperty("important", out JsonElement imp) && imp.GetInt32() == 1)
+                    if (root.TryGetProperty("important", out JsonElement important) && important.GetInt32() == 1)
                     {
                         result = UpdateResultModel.Results.ServerResult_UpdateMandatory;
                     }
-                    else if (root.TryGetProperty("important", out JsonElement imp2) && imp2.GetInt32() == 0)
+                    else if (root.TryGetProperty("important", out important) && important.GetInt32() == 0)
                     {
                         result = UpdateResultModel.Results.ServerResult_UpdateOptional;
                     }
@@ -693,7 +693,7 @@ namespace NorroRio
 
 
                 }
-                else if (root.TryGetProperty("status", out JsonElement status2) && status2.GetString() == "0")
+                else if (root.TryGetProperty("status", out status) && status.GetString() == "0")
                 {
                     result = UpdateResultModel.Results.ServerResult_NoUpdateAvailable;
                 }
@@ -735,10 +735,10 @@ namespace NorroRio
                         // there must be vars
                         if (vars.ValueKind == JsonValueKind.Object)
                         {
-                            foreach (var doItm in vars.EnumerateObject())
+                            foreach (var property in vars.EnumerateObject())
                             {
-                                var key = doItm.Name;
-                                var value = doItm.Value.ToString();
+                                var key = property.Name;
+                                var value = property.Value.ToString();
                                 setORAddStaticVariableValue(doc, key, value, value.Contains("_variable_server_"));
                             }
                         }
@@ -756,7 +756,7 @@ namespace NorroRio
                         saveDocument(doc); // save after downloading
                     }
                 },
-                onFailed: (OnFailed) =>
+                onFailed: (response) =>
                 {
                     // empty
                 }
@@ -774,7 +774,7 @@ namespace NorroRio
             var jsonObject = new JsonObject();
 
 
-            foreach (Microsoft.Office.Interop.Word.Variable doVar in doc.Variables)
+            foreach (Microsoft.Office.Interop.Word.Variable variable in doc.Variables)
             {
 
                 string key = "";
@@ -783,7 +783,7 @@ namespace NorroRio
 
                 try
                 {
-                    key = DecryptString(doVar.Name);
+                    key = DecryptString(variable.Name);
 
                     // note : just send field and config json data to server
                     if (!key.Contains("_variable_field_") &&
@@ -794,17 +794,17 @@ namespace NorroRio
                 }
                 catch (Exception e)
                 {
-                    key = doVar.Name;
+                    key = variable.Name;
                 }
 
 
                 try
                 {
-                    value = DecryptString(doVar.Value);
+                    value = DecryptString(variable.Value);
                 }
                 catch (Exception E)
                 {
-                    value = doVar.Value;
+                    value = variable.Value;
                 }
 
                 jsonObject.Add(key, value);
@@ -1010,7 +1010,7 @@ namespace NorroRio
         internal static void poemOneColumn(Microsoft.Office.Interop.Word.Document doc)
         {
             Globals.ThisAddIn.Application.UndoRecord.StartCustomRecord("حالت شعر تک ستونه");
-            var tableRadioResult = Settings.Default.VirastarSettings_CreatePoemType;
+            var poemType = Settings.Default.VirastarSettings_CreatePoemType;
 
             // save selected range
             Microsoft.Office.Interop.Word.Range savedRange = doc.ActiveWindow.Selection.Range;
@@ -1018,7 +1018,7 @@ namespace NorroRio
             // force to move down for adding para -> it some difrrent ways to do this
             doc.ActiveWindow.Selection.Collapse(WdCollapseDirection.wdCollapseEnd);
 
-            if (tableRadioResult == 0) // if not table
+            if (poemType == (int)PoemTypes.CreatePoemUsingTextColumns) // if not table
             {
                 insertParagraph(doc.ActiveWindow.Selection, 1);
 
@@ -1031,11 +1031,11 @@ namespace NorroRio
             savedRange.Select();
 
             // do function
-            if (tableRadioResult == 1) // if table selected
+            if (poemType == (int)PoemTypes.CreatePoemUsingTable) // if table selected
             {
                 poemOneColumnUsingTable(doc);
             }
-            else if (tableRadioResult == 0) // if text columns selected
+            else if (poemType == (int)PoemTypes.CreatePoemUsingTextColumns) // if text columns selected
             {
                 poemOneColumnUsingTextColumns(doc);
             }
@@ -1055,7 +1055,7 @@ namespace NorroRio
         internal static void poemTwoColumn(Microsoft.Office.Interop.Word.Document doc)
         {
             Globals.ThisAddIn.Application.UndoRecord.StartCustomRecord("حالت شعر دو ستونه");
-            var tableRadioResult = Settings.Default.VirastarSettings_CreatePoemType;
+            var poemType = Settings.Default.VirastarSettings_CreatePoemType;
 
             // save selected rngow
             Microsoft.Office.Interop.Word.Range savedRange = doc.ActiveWindow.Selection.Range;
@@ -1073,11 +1073,11 @@ namespace NorroRio
             doc.ActiveWindow.Selection.ParagraphFormat.SpaceAfter = 0;
 
             // do function
-            if (tableRadioResult == 1) // if table selected
+            if (poemType == (int)PoemTypes.CreatePoemUsingTable) // if table selected
             {
                 poemTwoColumnUsingTable(doc);
             }
-            else if (tableRadioResult == 0) // if text columns selected
+            else if (poemType == (int)PoemTypes.CreatePoemUsingTextColumns) // if text columns selected
             {
                 poemTwoColumnUsingTextColumns(doc);
             }
