@@ -21,7 +21,6 @@ namespace NorroRio
         public static void poemTwoColumnUsingTextColumns(Document doc)
         {
 
-            var app = Globals.ThisAddIn.Application;
             var ws = doc.ActiveWindow.Selection;
             var window = doc.ActiveWindow;
             if (ws.Paragraphs.Count <= 1)
@@ -78,30 +77,30 @@ namespace NorroRio
             else
             {
 
-                string po = "";
-                var p0 = ws.Text.Split(new char[] { '\r' }).ToList();
+                string reordered = "";
+                var lines = ws.Text.Split(new char[] { '\r' }).ToList();
                 // A selection that ends with a mark splits into a last empty piece. That piece is
                 // removed so it is not counted as a line.
-                if (String.IsNullOrEmpty(p0[p0.Count - 1].Trim()))
+                if (String.IsNullOrEmpty(lines[lines.Count - 1].Trim()))
                 {
-                    p0.RemoveAt(p0.Count - 1);
+                    lines.RemoveAt(lines.Count - 1);
                 }
 
                 // Even-indexed lines are written first and odd-indexed lines after them. The
                 // two-column flow below then puts the first hemistich of each verse in one column
                 // and the second in the other. For example, lines a,b,c,d become a,c,b,d.
-                foreach (var item in p0.Where((item, index) => index % 2 == 0))
+                foreach (var item in lines.Where((item, index) => index % 2 == 0))
                 {
-                    po += item + "\r";
+                    reordered += item + "\r";
                 }
-                foreach (var item in p0.Where((item, index) => index % 2 != 0))
+                foreach (var item in lines.Where((item, index) => index % 2 != 0))
                 {
-                    po += item + "\r";
+                    reordered += item + "\r";
                 }
                 // The trailing mark from the last appended line is trimmed. This keeps the join
                 // from adding an extra empty paragraph.
-                po = po.TrimEnd('\r');
-                ws.Text = po;
+                reordered = reordered.TrimEnd('\r');
+                ws.Text = reordered;
             }
 
             // A continuous section break goes in front of the selection so that the column
@@ -165,12 +164,12 @@ namespace NorroRio
             // Merging every cell of the only column collapses all rows into one cell, so the poem
             // ends up as one block.
             word_table.Columns[1].Cells.Merge();
-            var t1 = word_table.Columns[1].Cells[1];
+            var poemCell = word_table.Columns[1].Cells[1];
          
             // A paragraph is added at the end of the cell before paragraph marks are turned into
             // line breaks inside it.
-            t1.Range.InsertParagraphAfter();
-            replaceText(t1.Range, @"^p", @"^l");
+            poemCell.Range.InsertParagraphAfter();
+            replaceText(poemCell.Range, @"^p", @"^l");
 
             word_table.Range.ParagraphFormat.Alignment = WdParagraphAlignment.wdAlignParagraphJustifyLow;
             word_table.Range.ParagraphFormat.FirstLineIndent = 0;
@@ -194,9 +193,8 @@ namespace NorroRio
                 return;
             }
 
-            var word_Range = sel;
             //Empty paragraphs are not converted unless ConvertToTable's Separator parameter is set to wdSeparateByParagraphs. Hence the usage of wdSeparateByParagraphs in the example below.
-            Table word_table = word_Range.ConvertToTable(Separator: WdTableFieldSeparator.wdSeparateByParagraphs, NumColumns: 2, ApplyBorders: false);
+            Table word_table = sel.ConvertToTable(Separator: WdTableFieldSeparator.wdSeparateByParagraphs, NumColumns: 2, ApplyBorders: false);
             word_table.TableDirection = WdTableDirection.wdTableDirectionRtl;
 
             word_table.Borders.Enable = 0;
@@ -220,13 +218,13 @@ namespace NorroRio
             word_table.Columns[1].Cells.Merge();
             word_table.Columns[2].Cells.Merge();
             word_table.Columns[3].Cells.Merge();
-            var t1 = word_table.Columns[1].Cells[1];
-            var t2 = word_table.Columns[3].Cells[1];
+            var firstHemistichCell = word_table.Columns[1].Cells[1];
+            var secondHemistichCell = word_table.Columns[3].Cells[1];
 
-            t1.Range.InsertParagraphAfter();
-            t2.Range.InsertParagraphAfter();
-            replaceText(t1.Range, @"^p", @"^l");
-            replaceText(t2.Range, @"^p", @"^l");
+            firstHemistichCell.Range.InsertParagraphAfter();
+            secondHemistichCell.Range.InsertParagraphAfter();
+            replaceText(firstHemistichCell.Range, @"^p", @"^l");
+            replaceText(secondHemistichCell.Range, @"^p", @"^l");
 
             word_table.Range.ParagraphFormat.Alignment = WdParagraphAlignment.wdAlignParagraphJustifyLow;
             word_table.Range.ParagraphFormat.FirstLineIndent = 0;
@@ -332,7 +330,7 @@ namespace NorroRio
             // Searching stops at the end of the range instead of wrapping into the rest of the
             // document.
             rng.Find.Wrap = WdFindWrap.wdFindStop;
-            object findText, matchCase, matchWholeWord, matchWildcards, matchSoundsLike, matchAllWordForms, forward, wrap, format, replaceWith, item, missing;
+            object findText, matchCase, matchWholeWord, matchWildcards, matchSoundsLike, matchAllWordForms, forward, wrap, format, replaceWith, replace, missing;
             missing = Type.Missing;
             if (toPersian)
             {
@@ -348,10 +346,10 @@ namespace NorroRio
                 wrap = Type.Missing;
                 format = Type.Missing;
                 replaceWith = @"\2/\1";
-                item = WdReplace.wdReplaceAll;
+                replace = WdReplace.wdReplaceAll;
                 rng.Find.Execute(ref findText, ref matchCase, ref matchWholeWord,
                                 ref matchWildcards, ref matchSoundsLike, ref matchAllWordForms, ref forward,
-                                ref wrap, ref format, ref replaceWith, ref item, ref missing, ref missing, ref missing,
+                                ref wrap, ref format, ref replaceWith, ref replace, ref missing, ref missing, ref missing,
                                 ref missing);
             }
             else
@@ -367,10 +365,10 @@ namespace NorroRio
                 wrap = Type.Missing;
                 format = Type.Missing;
                 replaceWith = @"\2.\1";
-                item = WdReplace.wdReplaceAll;
+                replace = WdReplace.wdReplaceAll;
                 rng.Find.Execute(ref findText, ref matchCase, ref matchWholeWord,
                                 ref matchWildcards, ref matchSoundsLike, ref matchAllWordForms, ref forward,
-                                ref wrap, ref format, ref replaceWith, ref item, ref missing, ref missing, ref missing,
+                                ref wrap, ref format, ref replaceWith, ref replace, ref missing, ref missing, ref missing,
                                 ref missing);
             }
         }
