@@ -312,7 +312,7 @@ namespace NorroRio
 
                         // The report body is the error text with the code, then the settings
                         // block, then the system block.
-                        sendBugReport(2, bodyText, null, null);
+                        sendBugReport((int)ReportTypes.ApplicationReport, bodyText, null, null);
                     });
                 });
 
@@ -407,11 +407,11 @@ namespace NorroRio
 
             // First() throws if WMI returns no row, and that fails the whole report.
             using var osSearcher = new System.Management.ManagementObjectSearcher("select * from Win32_OperatingSystem");
-            using var gpuSearcher = new System.Management.ManagementObjectSearcher("select * from Win32_Processor");
+            using var cpuSearcher = new System.Management.ManagementObjectSearcher("select * from Win32_Processor");
             using var osResults = osSearcher.Get();
-            using var gpuResults = gpuSearcher.Get();
+            using var cpuResults = cpuSearcher.Get();
             var os = osResults.Cast<System.Management.ManagementObject>().First();
-            var gpu = gpuResults.Cast<System.Management.ManagementObject>().First();
+            var cpu = cpuResults.Cast<System.Management.ManagementObject>().First();
 
             information += linespace + newLine;
             information += "اطلاعات پایه:" + newLine;
@@ -450,7 +450,7 @@ namespace NorroRio
             // example, 8388608 KB shows as 8192MB.
             information += tab + "حافظه موقت: " + ((ulong)os["TotalVisibleMemorySize"] / 1024) + "MB" +
                 " (در دسترس: " + ((ulong)os["FreePhysicalMemory"] / 1024) + "MB" + ")\n";
-            information += tab + "مشخصات پردازنده: " + (string)gpu["Name"] + newLine;
+            information += tab + "مشخصات پردازنده: " + (string)cpu["Name"] + newLine;
             information += linespace + newLine + "پایان پیام";
 
             return information;
@@ -807,8 +807,8 @@ namespace NorroRio
                 // with this id already exists. Existing bookmarks are never moved.
                 if (doc.Bookmarks.Exists(id))
                     return false;
-                object CC = rng;
-                doc.Bookmarks.Add(id, ref CC);
+                object bookmarkRange = rng;
+                doc.Bookmarks.Add(id, ref bookmarkRange);
                 return true;
             }
 
@@ -832,12 +832,12 @@ namespace NorroRio
             // The text is measured with no padding, so the bitmap fits the text tightly.
             using var measureBitmap = new Bitmap(1000, 1000);
             using var measureGraphics = Graphics.FromImage(measureBitmap);
-            var q = System.Windows.Forms.TextRenderer.MeasureText(measureGraphics,
+            var textSize = System.Windows.Forms.TextRenderer.MeasureText(measureGraphics,
                 cc.Range.Text, myFont, new System.Drawing.Size(0, 0), System.Windows.Forms.TextFormatFlags.NoPadding);
 
-            var fontWidth = q.Width;
+            var fontWidth = textSize.Width;
 
-            var fontHeight = q.Height;
+            var fontHeight = textSize.Height;
 
             using (var bitmap = new Bitmap(fontWidth, fontHeight))
             {
