@@ -24,19 +24,19 @@ namespace NorroRio
         /// This function adds Bismillah to currently selection in ms word 
         /// </summary>
         /// <param name="selection"></param>
-        /// <param name="fontSi"></param>
+        /// <param name="fontSize"></param>
         /// <param name="fontName"></param>
         /// <param name="text"></param>
-        internal static void BesmellahToImage(Microsoft.Office.Interop.Word.Selection selection, float fontSi, string fontName, string text)
+        internal static void BesmellahToImage(Microsoft.Office.Interop.Word.Selection selection, float fontSize, string fontName, string text)
         {
-            float fs = (fontSi > 200) ? fontSi : 300;
+            float fs = (fontSize > 200) ? fontSize : 300;
             using System.Drawing.Font font = new System.Drawing.Font(fontName, fs);
 
             using Bitmap measureBitmap = new Bitmap(1500, 1500);
-            using Graphics gg = Graphics.FromImage(measureBitmap);
-            Size s = TextRenderer.MeasureText(gg, text, font, new Size(), TextFormatFlags.NoPadding);
-            int width = s.Width;
-            int height = s.Height;
+            using Graphics measureGraphics = Graphics.FromImage(measureBitmap);
+            Size textSize = TextRenderer.MeasureText(measureGraphics, text, font, new Size(), TextFormatFlags.NoPadding);
+            int width = textSize.Width;
+            int height = textSize.Height;
 
             using (Bitmap bmp = new Bitmap(width, height))
             {
@@ -56,9 +56,9 @@ namespace NorroRio
 
                 try
                 {
-                    string imagenametext = copyImageToTempFolder(bmp, "TextBesmellah", ".jpg");
+                    string imagePath = copyImageToTempFolder(bmp, "TextBesmellah", ".jpg");
                     insertFormPicture(selection, copyImageToTempFolder(bmp, "TextBesmellah", ".jpg"), Microsoft.Office.Interop.Word.WdWrapType.wdWrapInline);
-                    removeFileFromSystem(imagenametext);
+                    removeFileFromSystem(imagePath);
                     changeStyleInSelection(selection, Microsoft.Office.Interop.Word.WdBuiltinStyle.wdStyleNormal);
                 }
                 catch (Exception) { }
@@ -83,7 +83,7 @@ namespace NorroRio
                 {
                     foreach (ContentControl selectedContentControl in contentControls)
                     {
-                        bool lockcontentcontrol = selectedContentControl.LockContents;
+                        bool lockContents = selectedContentControl.LockContents;
                         if (content == "[-1]")
                             content = "";
                         try
@@ -95,7 +95,7 @@ namespace NorroRio
                         {
                             try
                             {
-                                if (allowCarriageReturn) selectedContentControl.Range.Text = content.Replace("\r", "").Replace("\n", @"" + ((char)11));
+                                if (allowCarriageReturn) selectedContentControl.Range.Text = content.Replace("\r", "").Replace("\n", "\u000B");
                                 else selectedContentControl.Range.Text = content.Replace("\r", "").Replace("\n", "\t");
                             }
                             catch (Exception ex2)
@@ -103,7 +103,7 @@ namespace NorroRio
                                 return false;
                             }
                         }
-                        selectedContentControl.LockContents = lockcontentcontrol;
+                        selectedContentControl.LockContents = lockContents;
                     }
                 }
                 return true;
@@ -279,9 +279,9 @@ namespace NorroRio
                     ICryptoTransform decryptor = rijAlg.CreateDecryptor(rijAlg.Key, rijAlg.IV);
 
                     // Create the streams used for decryption.
-                    using (MemoryStream msEncrypt = new MemoryStream(Convert.FromBase64String(cipherText)))
+                    using (MemoryStream msDecrypt = new MemoryStream(Convert.FromBase64String(cipherText)))
                     {
-                        using (CryptoStream csDecrypt = new CryptoStream(msEncrypt, decryptor, CryptoStreamMode.Read))
+                        using (CryptoStream csDecrypt = new CryptoStream(msDecrypt, decryptor, CryptoStreamMode.Read))
                         {
                             using (StreamReader srDecrypt = new StreamReader(csDecrypt))
 
@@ -311,12 +311,12 @@ namespace NorroRio
         /// <returns></returns>
         internal static bool addVariable(Microsoft.Office.Interop.Word.Document doc, string name, string value)
         {
-            string name_ecryptedText = EncryptString(name);
-            string value_EcryptedEncryptedText = EncryptString(value);
+            string encryptedName = EncryptString(name);
+            string encryptedValue = EncryptString(value);
 
             try
             {
-                doc.Variables.Add(name_ecryptedText, value_EcryptedEncryptedText);
+                doc.Variables.Add(encryptedName, encryptedValue);
                 return true;
             }
             catch (Exception)
@@ -333,7 +333,7 @@ namespace NorroRio
         {
             if (getStaticVariableValue(doc, VariableDocumentIDs._variable_document_SharedDocument.ToString()) != "1")
             {
-                Dictionary<ContentControlNames, ContentControlNames> DocChapterTitlesAndPageKeys =
+                Dictionary<ContentControlNames, ContentControlNames> chapterTitlesAndHiddenTitles =
                 new Dictionary<ContentControlNames, ContentControlNames>()
                 {
                     {ContentControlNames._field_Chapter1_Title , ContentControlNames._field_Hidden_Chapter1_Title},
@@ -347,19 +347,19 @@ namespace NorroRio
                     {ContentControlNames._field_Chapter9_Title , ContentControlNames._field_Hidden_Chapter9_Title},
                     {ContentControlNames._field_Chapter10_Title , ContentControlNames._field_Hidden_Chapter10_Title}
                 };
-                foreach (KeyValuePair<ContentControlNames, ContentControlNames> pair in DocChapterTitlesAndPageKeys)
+                foreach (KeyValuePair<ContentControlNames, ContentControlNames> pair in chapterTitlesAndHiddenTitles)
                 {
                     ContentControls ccTitles = doc.SelectContentControlsByTag(pair.Key.ToString());
                     ContentControls ccTitlesPlaceHolder = doc.SelectContentControlsByTag(pair.Value.ToString());
                     if (ccTitles != null && ccTitlesPlaceHolder != null)
                     {
 
-                        foreach (ContentControl cvTitle in ccTitles)
+                        foreach (ContentControl ccTitle in ccTitles)
                         {
                             foreach (ContentControl ccPlaceHolder in ccTitlesPlaceHolder)
                             {
                                 ccPlaceHolder.LockContents = false;
-                                ccPlaceHolder.Range.Text = cvTitle.Range.Text.Replace("\u000B", " ").Replace("\r", "");
+                                ccPlaceHolder.Range.Text = ccTitle.Range.Text.Replace("\u000B", " ").Replace("\r", "");
                                 ccPlaceHolder.LockContents = true;
                             }
                         }
@@ -449,16 +449,16 @@ namespace NorroRio
             foreach (Source source in Globals.ThisAddIn.Application.ActiveDocument.Bibliography.Sources)
             {
                 char firstAuthorChar = source["Author"].Trim().FirstOrDefault();
-                char firstEnglishCharOnAuthor = source["Author"].Trim().Replace("\u200B", "").FirstOrDefault();
+                char firstAuthorCharWithoutZwsp = source["Author"].Trim().Replace("\u200B", "").FirstOrDefault();
                 if (IsPersianChar(firstAuthorChar))
                 {
                     source["Author"] = "\u200B" + source["Author"];
                 }
-                if (IsPersianChar(firstEnglishCharOnAuthor))
+                if (IsPersianChar(firstAuthorCharWithoutZwsp))
                 {
                     source["LCID"] = "1065";
                 }
-                else if (IsEnglishChar(firstEnglishCharOnAuthor))
+                else if (IsEnglishChar(firstAuthorCharWithoutZwsp))
                 {
                     source["LCID"] = "1033";
                 }
@@ -552,7 +552,7 @@ namespace NorroRio
                     {
                         if (cc.Type != WdContentControlType.wdContentControlPicture &&
                             content != Dictionaries.iconMark && content != "")
-                            cc.Range.Text = content.Replace("\r", "").Replace("\n", @"" + ((char)11));
+                            cc.Range.Text = content.Replace("\r", "").Replace("\n", "\u000B");
                     }
                     else if (cc.Type != WdContentControlType.wdContentControlPicture &&
                         content != Dictionaries.iconMark && content != "") cc.Range.Text = content.Replace("\r", "").Replace("\n", "\t");
@@ -606,7 +606,7 @@ namespace NorroRio
         /// <returns></returns>
         internal static bool unProtectingImportants(Microsoft.Office.Interop.Word.Document doc, bool removeContentControl)
         {
-            List<string> tagsIfContentontrolsHasToBeDeleted = new List<string>();
+            List<string> tagsToDelete = new List<string>();
 
             try
             {
@@ -617,7 +617,7 @@ namespace NorroRio
                     {
                         cc.LockContentControl = false;
                         cc.LockContents = false;
-                        tagsIfContentontrolsHasToBeDeleted.Add(cc.Tag);
+                        tagsToDelete.Add(cc.Tag);
                     }
                     else
                     {
@@ -629,7 +629,7 @@ namespace NorroRio
                 //delete all specific content controls from document
                 if (removeContentControl)
                 {
-                    foreach (string item in tagsIfContentontrolsHasToBeDeleted)
+                    foreach (string item in tagsToDelete)
                     {
                         ContentControls contentControls = doc.SelectContentControlsByTag(item);
                         if (contentControls != null)
@@ -830,18 +830,18 @@ namespace NorroRio
                     if (index == 1)
                     {
                         doc.Footnotes.Separator.Borders[WdBorderType.wdBorderTop].LineStyle = WdLineStyle.wdLineStyleSingle;
-                        doc.Footnotes.Separator.ParagraphFormat.LeftIndent = Globals.ThisAddIn.Application.InchesToPoints((float)3.0);
+                        doc.Footnotes.Separator.ParagraphFormat.LeftIndent = Globals.ThisAddIn.Application.InchesToPoints(3f);
                     }
                     else if (index == 2)
                     {
                         doc.Footnotes.Separator.Borders[WdBorderType.wdBorderTop].LineStyle = WdLineStyle.wdLineStyleSingle;
-                        doc.Footnotes.Separator.ParagraphFormat.RightIndent = Globals.ThisAddIn.Application.InchesToPoints((float)3.0);
+                        doc.Footnotes.Separator.ParagraphFormat.RightIndent = Globals.ThisAddIn.Application.InchesToPoints(3f);
                     }
                     else if (index == 3)
                     {
                         doc.Footnotes.Separator.Borders[WdBorderType.wdBorderTop].LineStyle = WdLineStyle.wdLineStyleSingle;
-                        doc.Footnotes.Separator.ParagraphFormat.LeftIndent = Globals.ThisAddIn.Application.InchesToPoints((float)1.0);
-                        doc.Footnotes.Separator.ParagraphFormat.RightIndent = Globals.ThisAddIn.Application.InchesToPoints((float)1.0);
+                        doc.Footnotes.Separator.ParagraphFormat.LeftIndent = Globals.ThisAddIn.Application.InchesToPoints(1f);
+                        doc.Footnotes.Separator.ParagraphFormat.RightIndent = Globals.ThisAddIn.Application.InchesToPoints(1f);
                     }
                     else if (index == 4)
                     {
