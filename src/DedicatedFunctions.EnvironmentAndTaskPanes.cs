@@ -205,12 +205,9 @@ namespace NorroRio
         internal static DocumentVariables GetVariables(WordprocessingDocument document)
         {
             // Retrieve a reference to the variable list.
-            var variableList = document.MainDocumentPart
+            return document.MainDocumentPart
                 .DocumentSettingsPart.Settings
                 .Elements<DocumentVariables>().FirstOrDefault();
-
-            if (variableList != null) return variableList;
-            else return null;
         }
 
         internal static string GetVariableValue(string name, DocumentVariables documentVariables)
@@ -219,10 +216,10 @@ namespace NorroRio
             {
                 // Variable names are stored encrypted, so the lookup compares against the
                 // encrypted name. If nothing matches, null is passed to DecryptString.
-                string encryptName = DedicatedFunctions.EncryptString(name);
+                string encryptedName = DedicatedFunctions.EncryptString(name);
 
                 var variableResult = documentVariables.Elements<DocumentVariable>()
-                .Where(v => (string)v.Name == encryptName)
+                .Where(v => (string)v.Name == encryptedName)
                 .FirstOrDefault();
 
                 return DedicatedFunctions.DecryptString(variableResult?.Val.Value);
@@ -232,11 +229,7 @@ namespace NorroRio
 
         internal static IEnumerable<SdtBlock> GetContentControls(WordprocessingDocument document)
         {
-            var contentControls = document.MainDocumentPart.Document.Body.Descendants<SdtBlock>();
-
-            if (contentControls != null)
-                return contentControls;
-            else return null;
+            return document.MainDocumentPart.Document.Body.Descendants<SdtBlock>();
         }
 
         internal static string GetContentControlByTag(string tag, IEnumerable<SdtBlock> contentControls)
@@ -275,10 +268,7 @@ namespace NorroRio
         {
             using (WordprocessingDocument document = WordprocessingDocument.Open(documentPath, false))
             {
-                var body = document.MainDocumentPart.Document.Body;
-                if (body != null)
-                    return body;
-                else return null;
+                return document.MainDocumentPart.Document.Body;
             }
         }
 
@@ -397,14 +387,14 @@ namespace NorroRio
                                 i++;
                             }
 
-                            IntPtr noButton = FindWindowEx(windowHandle, IntPtr.Zero, "Button", actionButtonCaption);
-                            if (noButton != IntPtr.Zero)
+                            IntPtr actionButton = FindWindowEx(windowHandle, IntPtr.Zero, "Button", actionButtonCaption);
+                            if (actionButton != IntPtr.Zero)
                             {
                                 // BM_CLICK is sent twice. Only one click leads to the dialog's
                                 // action, because once the first click closes the window, the
                                 // second is sent to a handle that no longer exists.
-                                SendMessage(noButton, BM_CLICK, 0, (StringBuilder)null);
-                                SendMessage(noButton, BM_CLICK, 0, (StringBuilder)null);
+                                SendMessage(actionButton, BM_CLICK, 0, (StringBuilder)null);
+                                SendMessage(actionButton, BM_CLICK, 0, (StringBuilder)null);
                             }
                             // The method returns after the first matching static text, whether or
                             // not the button was found.
@@ -435,21 +425,21 @@ namespace NorroRio
 
         internal static void showSplashScreen(int durationTime = 2500)
         {
-            NorroRio.Forms.SplashScreen surprise = new NorroRio.Forms.SplashScreen(durationTime);
+            NorroRio.Forms.SplashScreen splashScreen = new NorroRio.Forms.SplashScreen(durationTime);
 
 
-            surprise.ShowDialog();
+            splashScreen.ShowDialog();
         }
 
         internal static bool checkPersianKeyboardLayout()
         {
             bool isExist = false;
-            foreach (var lang in InputLanguage.InstalledInputLanguages)
+            foreach (InputLanguage lang in InputLanguage.InstalledInputLanguages)
             {
                 // A layout counts as Persian when its culture's English name contains the enum
                 // name. The settings page opened below is chosen from the Windows product name,
                 // and the method always returns false after warning.
-                if (((InputLanguage)lang).Culture.EnglishName.ToLower().Contains(NorroRio.Constants.KeyboardLanguage.Persian.ToString().ToLower()))
+                if (lang.Culture.EnglishName.ToLower().Contains(NorroRio.Constants.KeyboardLanguage.Persian.ToString().ToLower()))
                     isExist = true;
             }
 
