@@ -160,8 +160,7 @@ namespace NorroRio
 
                 var getConfigVariables = new Dictionary<string, string>();
                 getConfigVariables.Add(VariableFieldIDs.computerName.ToString(), "");
-                var getConfig = GetConfigFunction(doc, getConfigVariables, out _);
-                var VFs = getConfig.Item1;
+                var VFs = GetConfigFunction(doc, getConfigVariables, out _).Item1;
                 SendToServer RequestToServer = new SendToServer();
                 Dictionary<string, string> parameters = new Dictionary<string, string>();
 
@@ -177,18 +176,16 @@ namespace NorroRio
                 parameters.Add(ExtraDoSentence.VBA_replaceContentControlsWithVariableFields.ToString(), "1");
 
                 // اضافه کردن پارامترهای خاص سند
-                var nameFieldReferenceToTable = new Dictionary<string, string> {
+                var staticVariables = new Dictionary<string, string> {
                 { VariableFieldIDs.computerName.ToString(), ClientConfigForWord.ReadFromLocalFile(ClientConfigForWordKeys.Computer_Name.ToString(), "")},
                 { "themeColorIndex", ThisAddIn.ThemeColorIndex.ToString()}
             };
 
-                foreach (var nameFielditem in nameFieldReferenceToTable)
+                foreach (var staticVariable in staticVariables)
                 {
                     // Each entry's value (or, when empty, the local config's value under its
                     // name) is stored in the document.
-                    string valueFromTable = DedicatedFunctions.setLoadValueFromLocalConfigs(nameFielditem.Key, nameFielditem.Value);
-
-                    setORAddStaticVariableValue(doc, nameFielditem.Key, valueFromTable, true);
+                    setORAddStaticVariableValue(doc, staticVariable.Key, DedicatedFunctions.setLoadValueFromLocalConfigs(staticVariable.Key, staticVariable.Value), true);
                 }
 
                 RequestToServer.newSendToServerRequest(WebMethodFW.DoSentence, parameters, AccessToken.TokenValue, (onResult) =>
@@ -245,7 +242,7 @@ namespace NorroRio
                                         // the content control as an empty string too.
                                         if (valueStaticVariableValue == "[-1]")
                                         {
-                                            setORAddStaticVariableValue(doc, variableFieldName.ToString(), "", false);
+                                            setORAddStaticVariableValue(doc, variableFieldName, "", false);
                                         }
                                         changeContentControlContents(doc, accordingContentControlTag.ToString(), valueStaticVariableValue);
                                     }
