@@ -63,7 +63,7 @@ namespace NorroRio.Forms.CaptionSettings
             InitializeComponent(doc);
             DedicatedFunctions.setManualScale(this,dialogDefaultSize:new System.Drawing.Size(370,600) ,minimumSize: new System.Drawing.Size(300, 485));
             CenterToScreen();
-            FormClosing += (e, a) =>
+            FormClosing += (sender, e) =>
             {
                 // This runs the fade-out before the close completes.
                 AnimateWindow(this.Handle, 100, AnimateWindowFlags.AW_HIDE | AnimateWindowFlags.AW_BLEND);
@@ -102,7 +102,7 @@ namespace NorroRio.Forms.CaptionSettings
             {
                 WindowState = FormWindowState.Minimized;
             };
-            captionSettingsControl.MouseDown += ChangeContentsControl_MouseDown;
+            captionSettingsControl.MouseDown += CaptionSettingsControl_MouseDown;
             captionSettingsControl.toggleButtonAlwaysOnTop.Click += ToggleButtonAlwaysOnTop_Click;
             // The toggle is checked together with TopMost so the button matches the window's
             // starting state.
@@ -125,7 +125,7 @@ namespace NorroRio.Forms.CaptionSettings
             GC.Collect();
             Close();
         }
-        private void ChangeContentsControl_MouseDown(object sender, MouseButtonEventArgs e)
+        private void CaptionSettingsControl_MouseDown(object sender, MouseButtonEventArgs e)
         {
             releaseCapture();
             // 0x112 is WM_SYSCOMMAND and 0xF012 is SC_MOVE combined with the caption hit code.
@@ -249,7 +249,7 @@ namespace NorroRio.Forms.CaptionSettings
             Refresh();
         }
 
-        private void StartFormV3_Dragging_MouseDown(object sender, EventArgs e)
+        private void Dragging_MouseDown(object sender, EventArgs e)
         {
             releaseCapture();
             sendMessage(Handle, 0x112, 0xf012, 0);
